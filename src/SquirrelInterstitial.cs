@@ -1,0 +1,15 @@
+using UnityEngine;
+
+public class SquirrelInterstitial : MonoBehaviour {
+	
+	public Animation[] AllAnimations;
+	
+	public void PlayAnimations() {
+		// Stop and Rewind restart each animation from the beginning even if it was still playing.
+		foreach(Animation state in AllAnimations) {
+			state.Stop();
+			state.Rewind();
+			state.Play();
+		}
+	}
+}
