@@ -287,7 +287,7 @@ public class GUIManager : MonoBehaviour {
 		
 		if(validated)
 		{
-			GameManager.Instance.VelreBexHasBeenValidated();
+			GameManager.Instance.AppCoinHasBeenValidated();
 			MainMenuRoot.GetComponent<GUIScreenTransitionInMainMenu>().squirrelSpeechType = GUIScreenTransitionInMainMenu.SquirrelSpeechType.SUCCESS;
 			MainMenuRoot.GetComponent<GUIScreenTransitionIn>().TransitionIn();
 		}
@@ -323,7 +323,7 @@ public class GUIManager : MonoBehaviour {
 		// hasAnswered is true only the first time play is pressed in each unlock state, so help is
 		// shown once before the demo and once more after unlocking.
 		bool hasAnswered = false;
-		if(GameManager.Instance.IsVelreBexScanned())
+		if(GameManager.Instance.IsAppCoinScanned())
 		{
 			if(!GameManager.Instance.HasSeenHelpBeforeDemo)
 			{
@@ -549,7 +549,7 @@ public class GUIManager : MonoBehaviour {
 	{
 		SFX2DManager.Instance.PlayButtonSFX();
 		HideAllMenus();
-		if(GameManager.Instance.IsVelreBexScanned())
+		if(GameManager.Instance.IsAppCoinScanned())
 		{
 			MainMenuRoot.GetComponent<GUIScreenTransitionIn>().TransitionIn();
 		}
@@ -663,7 +663,7 @@ public class GUIManager : MonoBehaviour {
 	public void OnInAppPurchaseSuccess()
 	{
 		Debug.Log("Successful purchase!  Game unlocked!");
-		GameManager.Instance.VelreBexHasBeenValidated();
+		GameManager.Instance.AppCoinHasBeenValidated();
 		Debug.Log("Try going to next level? " + shouldTryToLoadNextLevelAfterPaywall);
 		// Unlocking leads to the main menu; the next-level flag is only logged and then cleared.
 		Instance.ShowMainMenu();
@@ -701,7 +701,7 @@ public class GUIManager : MonoBehaviour {
 			InAppPurchaseManager.Instance.RestoreTransactions(kProductID, delegate {
 				Debug.Log("Successful restore purchase  Game unlocked!");
 				
-				GameManager.Instance.VelreBexHasBeenValidated();
+				GameManager.Instance.AppCoinHasBeenValidated();
 				Instance.ShowMainMenu();
 				shouldTryToLoadNextLevelAfterPaywall = false;
 			}, delegate(string error) {
@@ -778,7 +778,7 @@ public class GUIManager : MonoBehaviour {
 	//helpers
 	public Transform GetCorrectMainMenu()
 	{
-		if(GameManager.Instance.IsVelreBexScanned())
+		if(GameManager.Instance.IsAppCoinScanned())
 		{
 			return MainMenuRoot;
 		}

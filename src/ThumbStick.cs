@@ -98,7 +98,7 @@ public class ThumbStick : MonoBehaviour
         	{
             		if (info.evt == POINTER_INFO.INPUT_EVENT.RELEASE || info.evt == POINTER_INFO.INPUT_EVENT.MOVE_OFF)
             		{
-                		AnimManager.MoveTo(Stick.transform, originalPosition, 0.1f);
+                		AnimManager.MoveTo(Stick.transform, originalPosition, 0.1f, EaseFunctions.Linear);
             		}
 		}
 	}
