@@ -92,17 +92,17 @@ public class GUIScreenTransitionInLevelEnd : GUIScreenTransitionIn {
 			squirrel.FindChild("SpeechBubble").gameObject.SetActive(false);
 		} else {
 			
+			// save the new value as the best score
+			PlayerPrefs.SetInt(strPreviousLevelScoreKey, finalLevelScore);
+			
 			// it is zero for game's first opening
 			if(previousLevelScoreValue == 0) {
 				
 				// this means this is first score record after tutorial
 				// so, no need to show 'New Best'
-				
+				squirrel.FindChild("SpeechBubble").gameObject.SetActive(false);
 			} else {
 				
-				// save the new value as the best score
-				PlayerPrefs.SetInt(strPreviousLevelScoreKey, finalLevelScore);
-
 				// show 'new best'
 				squirrel.FindChild("SpeechBubble").gameObject.SetActive(true);
 			}

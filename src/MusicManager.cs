@@ -32,6 +32,7 @@ public class MusicManager : MonoBehaviour {
 		}
 
 		PlayMusic(currentlyPlaying);
+		if (GameManager.Instance) GameManager.Instance.OnMusicManagerStart(this);
 	}
 
 	public static void QueueStartingTrack(Track trackName){

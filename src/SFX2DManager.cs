@@ -70,6 +70,7 @@ public class SFX2DManager : MonoBehaviour {
 		if (Instance == null) {
 			Instance = this;
 		}
+		if (GameManager.Instance) GameManager.Instance.OnSFX2DManagerStart(this);
 	}
 
 	/// <summary>
