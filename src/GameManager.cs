@@ -318,6 +318,7 @@ public class GameManager : MonoBehaviour
   		public void ToLevelSelectFromPause()
   		{
   				CurrentState = GameState.LevelSelect;
+  				Time.timeScale = 1f;
   				
   				DestroyCurrentLevel();
   				

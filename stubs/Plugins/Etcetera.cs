@@ -24,6 +24,9 @@ public static class EtceteraAndroidManager
 {
 	public static event System.Action<string> alertButtonClickedEvent;
 
+	/// <summary>A fresh app (Engine.Reset) has no one waiting for an answer.</summary>
+	internal static void Forget() { alertButtonClickedEvent = null; }
+
 	/// <summary>The device's answer: the text of the button the player pressed.</summary>
 	public static void AnswerAlert(string buttonText)
 	{

@@ -9,6 +9,9 @@ public class InAppPurchaseManager
 	static InAppPurchaseManager self;
 	public static InAppPurchaseManager Instance { get { return self ?? (self = new InAppPurchaseManager()); } }
 
+	/// <summary>A fresh app (Engine.Reset) starts unpaid.</summary>
+	internal static void Forget() { self = null; }
+
 	/// <summary>Unpaid unless a test sets it; the host never does.</summary>
 	public bool PaidForTest;
 

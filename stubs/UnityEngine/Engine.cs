@@ -36,10 +36,13 @@ namespace UnityEngine
 			pendingLoads.Add(new KeyValuePair<string, bool>(name, additive));
 		}
 
-		/// <summary>Destroys every object and restores time, input and Random; keeps the scenes.</summary>
+		/// <summary>A fresh app: destroys every object and restores time, input, Random and the
+		/// device plug-ins; keeps the scenes and PlayerPrefs.</summary>
 		public static void Reset()
 		{
 			foreach (GameObject go in Roots().ToList()) DestroyNow(go);
+			// Anything made while tearing down goes too.
+			foreach (Object o in objects.Cast<Object>().Concat(components)) o.destroyed = true;
 			objects.Clear();
 			components.Clear();
 			pendingDestroy.Clear();
@@ -54,6 +57,8 @@ namespace UnityEngine
 			QuitRequested = false;
 			Random.rng = new System.Random(Random.Seed);
 			Application.internetReachability = NetworkReachability.NotReachable;
+			EtceteraAndroidManager.Forget();
+			InAppPurchaseManager.Forget();
 		}
 
 		public static void PressKey(KeyCode key) { keysNext.Add(key); }
