@@ -52,6 +52,7 @@ namespace UnityEngine
 			keysNext.Clear();
 			Log.Clear();
 			Time.timeScale = 1f;
+			Time.deltaTime = FrameTime;
 			Time.time = 0f;
 			FrameCount = 0;
 			QuitRequested = false;
