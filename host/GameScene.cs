@@ -227,6 +227,10 @@ public static class GameScene
 		card.StrokesPerHoleFields = new Transform[18];
 		for (int i = 0; i < 18; i++)
 			card.StrokesPerHoleFields[i] = Text(card.transform, "Hole" + (i + 1), "", -255f + 30f * i, -100f).transform;
+		// Three nuts that pop in (ScorecardNut), each with its particle system.
+		card.Acorns = new Transform[3];
+		for (int i = 0; i < 3; i++)
+			Add<ParticleSystem>(card.Acorns[i] = Add<ScorecardNut>(card.transform, "Nut" + (i + 1), -60f + 60f * i, -200f).transform, "Particle System");
 	}
 
 	static Transform[] KudosTexts(Transform gfx, params string[] texts)
