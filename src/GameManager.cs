@@ -519,6 +519,8 @@ public class GameManager : MonoBehaviour
   		public void ResetLevel()
   		{
   				consecutiveOnParCount = 0;
+  				CurrentState = GameState.Playing;
+  				Time.timeScale = 1f;
   				LoadLevelAsync();
   		}
   		
