@@ -20,7 +20,7 @@ public class PlayTests
 	/// <summary>A shot that rests (or sinks) and the lines printed meanwhile.</summary>
 	static string Shoot(Session s, string to, float wait = 4f)
 	{
-		return s.Run(Selector + to) + "\n" + s.Run("wait " + wait);
+		return s.Run(Selector + to) + "\n" + s.Run("wait " + wait.ToString(System.Globalization.CultureInfo.InvariantCulture));
 	}
 
 	static Vector3 AcornAt() { return GameManager.Instance.Acorn.position; }
