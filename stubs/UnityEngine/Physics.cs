@@ -26,7 +26,7 @@ namespace UnityEngine
 		/// <summary>The engine's default fixed step is 0.02 s.</summary>
 		public void AddForce(Vector3 force)
 		{
-			if (!isKinematic) velocity += force / mass * 0.02f;
+			if (!isKinematic) velocity += Physics.Frozen(force / mass * 0.02f, constraints);
 		}
 		public void AddForceAtPosition(Vector3 force, Vector3 position) { AddForce(force); }
 	}
@@ -119,13 +119,13 @@ namespace UnityEngine
 					body.transform.position += move / steps;
 					foreach (Collider c in own) Contacts(c, all);
 				}
-				if (!body.isKinematic) body.velocity *= Mathf.Max(0f, 1f - body.drag * dt);
+				if (!body.isKinematic) body.velocity = Frozen(body.velocity, body.constraints) * Mathf.Max(0f, 1f - body.drag * dt);
 			}
 			foreach (var pair in contacts.Where(p => p.Value).Select(p => p.Key).ToList())
 				if (contacts.ContainsKey(pair)) Send(pair.Key, pair.Value, "OnTriggerStay", true);
 		}
 
-		static Vector3 Frozen(Vector3 v, RigidbodyConstraints c)
+		internal static Vector3 Frozen(Vector3 v, RigidbodyConstraints c)
 		{
 			if ((c & RigidbodyConstraints.FreezePositionX) != 0) v.x = 0;
 			if ((c & RigidbodyConstraints.FreezePositionY) != 0) v.y = 0;
