@@ -1,0 +1,144 @@
+using System.Collections.Generic;
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+// Jobs 12-17: the course's pieces, each reached by a shot from the start of hole 1 (README's course table).
+public class CourseTests
+{
+	const string Level = "GameRoot/WorldRoot/GameTransform/LevelsRoot/Level/";
+
+	/// <summary>Hole 1 with the acorn resting at the start; then a shot dragged to (x, y) if given.</summary>
+	static Session Hole(int x = 0, int y = 0)
+	{
+		Session s = Session.Start();
+		s.Run("tap GUI/MainMenuFree/Play");
+		s.Run("tap GUI/HelpScreen/Back");
+		s.Run("wait 7");
+		if (x != 0) Shoot(s, x, y);
+		return s;
+	}
+
+	static string Shoot(Session s, int x, int y)
+	{
+		return s.Run("drag GameRoot/WorldRoot/GameTransform/BallSelector 320 568 " + x + " " + y);
+	}
+
+	static T Piece<T>(string name) where T : Component { return GameObject.Find(Level + name).GetComponent<T>(); }
+
+	static Transform Acorn { get { return GameManager.Instance.Acorn; } }
+
+	/// <summary>Frames until a printed line holds text (at most 10 s); returns the lines printed.</summary>
+	static string Until(string text)
+	{
+		int from = Engine.Log.Count;
+		for (int i = 0; i < 300 && !Engine.Log.Skip(from).Any(l => l.Contains(text)); i++) Engine.Step();
+		Assert.Contains(Engine.Log.Skip(from), l => l.Contains(text));
+		return string.Join("\n", Engine.Log.Skip(from));
+	}
+
+	static void Near(Vector3 expected, Vector3 actual, float within = 1f)
+	{
+		Assert.InRange(Vector3.Distance(new Vector3(expected.x, expected.y), new Vector3(actual.x, actual.y)), 0f, within);
+	}
+
+	[Fact]
+	public void PuddleSplashesFrustratesAndRespawnsTheAcornCountingTheStroke()
+	{
+		Session s = Hole(320, 680);
+		Assert.Contains("WaterSplash plays Splash", s.Run("wait 2"));
+		Assert.False(Acorn.GetComponent<Acorn>().GetVisibility());
+		Assert.Contains("Frustrated", s.Run("wait 2"));
+		Assert.Equal(Kudos.KudosType.FRUSTRATED, Kudos.Instance.kudosShowing);
+		// Still in the water, the stroke not yet counted.
+		Assert.InRange(Acorn.position.y, -430f, -350f);
+		Assert.Equal("0", GameManager.Instance.StrokeNumber.Text);
+		s.Run("wait 2");
+		Near(Piece<Transform>("Puddle/RespawnPosition").position, Acorn.position);
+		Assert.True(Acorn.GetComponent<Acorn>().GetVisibility());
+		Assert.Equal("1", GameManager.Instance.StrokeNumber.Text);
+	}
+
+	[Fact]
+	public void GoldenAcornsChimeBurstForThreeSecondsAndCount()
+	{
+		Session s = Hole(432, 568);
+		Until("GoldenAcornCollect");
+		GameObject burst = GameObject.Find("AcornBurst(Clone)");
+		Assert.True(burst);
+		Assert.Equal(1, GameManager.Instance.goldenAcornsCollected);
+		Assert.Null(GameObject.Find(Level + "GoldenAcorn1"));
+		s.Run("wait 2.9");
+		Assert.True(burst);
+		s.Run("wait 0.2");
+		Assert.False(burst);
+		s.Run("wait 1");
+		Assert.Equal(3, GameManager.Instance.goldenAcornsCollected);
+		Assert.Equal(3, Engine.Log.Count(l => l.Contains("GoldenAcornCollect")));
+	}
+
+	[Fact]
+	public void PortalDrawsTheAcornInHidesItAndThrowsItOutOfTheExit()
+	{
+		Session s = Hole(349, 676);
+		Transform look = Acorn.Find("acorn2/Circle_001");
+		float size = look.localScale.x;
+		Until("PortalIn");
+		Assert.True(Acorn.rigidbody.isKinematic);
+		for (int i = 0; i < 30 && look.gameObject.activeSelf; i++) Engine.Step();
+		Assert.False(look.gameObject.activeSelf);
+		Near(Piece<Transform>("Portal").position, Acorn.position);
+		Until("PortalOut");
+		Transform exit = Piece<Transform>("PortalExit");
+		Near(exit.position, Acorn.position);
+		Near(exit.TransformDirection(Vector3.up) * 300f, Acorn.rigidbody.velocity, 0.01f);
+		Assert.False(Acorn.rigidbody.isKinematic);
+		Assert.True(look.gameObject.activeSelf);
+		Assert.Equal(size, look.localScale.x, 3);
+	}
+
+	[Fact]
+	public void BumperBoostsTheAcornAndWallsBeetlesAndGrownMolesSoundOnHit()
+	{
+		Session s = Hole(287, 444);
+		int from = Engine.Log.Count;
+		Vector3 prev = Vector3.one, before = Vector3.one;
+		while (!Engine.Log.Skip(from).Contains("[sprite] Bumper plays Collision"))
+		{
+			prev = before;
+			before = Acorn.rigidbody.velocity;
+			Engine.Step();
+		}
+		// A frame's drag as the frame before, times the bounce.
+		Vector3 after = Acorn.rigidbody.velocity;
+		Assert.Equal(1.2f * before.x / prev.x, after.x / before.x, 3);
+		Assert.Equal(1.2f * before.y / prev.y, after.y / before.y, 3);
+
+		s = Hole(264, 471);
+		Assert.Contains("WallCollide", s.Run("wait 4"));
+		s = Hole(241, 489);
+		Assert.Contains("Beetle plays BeetleCollide", s.Run("wait 4"));
+		s = Hole();
+		Mole mole = Piece<Mole>("Mole");
+		while (mole.state != Mole.State.GROWN) Engine.Step();
+		Shoot(s, 212, 539);
+		Assert.Contains("Mole plays MoleCollide", s.Run("wait 3"));
+	}
+
+	[Fact]
+	public void BeaverHoldsItsTailUpWhileTheAcornRestsBeneath()
+	{
+		Session s = Hole(241, 647);
+		Beaver beaver = Piece<Beaver>("Beaver");
+		s.Run("wait 6");
+		Assert.True(beaver.isAcornUnderTailZone);
+		int from = Engine.Log.Count;
+		for (int i = 0; i < 180; i++)
+		{
+			Engine.Step();
+			Assert.NotEqual(Beaver.State.TAIL_DOWN, beaver.state);
+			Assert.False(beaver.tailCollisionZone.enabled);
+		}
+		Assert.Contains("[sprite] Beaver plays RaisedBlink (reverse)", Engine.Log.Skip(from));
+	}
+}
