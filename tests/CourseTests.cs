@@ -123,6 +123,8 @@ public class CourseTests
 		while (mole.state != Mole.State.GROWN) Engine.Step();
 		Shoot(s, 212, 539);
 		Assert.Contains("Mole plays MoleCollide", s.Run("wait 3"));
+		// It shrinks, and with the acorn beside it gives no further tell.
+		Assert.DoesNotContain("Mole plays Tell", s.Run("wait 12"));
 	}
 
 	[Fact]
@@ -140,5 +142,71 @@ public class CourseTests
 			Assert.False(beaver.tailCollisionZone.enabled);
 		}
 		Assert.Contains("[sprite] Beaver plays RaisedBlink (reverse)", Engine.Log.Skip(from));
+	}
+
+	[Fact]
+	public void GateTurnsItsColliderOffOnlyWhileOpen()
+	{
+		Hole();
+		Gate gate = Piece<Gate>("Gate");
+		int changes = 0;
+		bool was = gate.isOpen;
+		for (int i = 0; i < 300; i++, was = gate.isOpen)
+		{
+			Engine.Step();
+			// The collider is back as soon as the gate starts to close.
+			Assert.Equal(!gate.isOpen || gate.PackedGate.playingAnim == "GateClose", gate.collider.enabled);
+			if (gate.isOpen != was) changes++;
+		}
+		Assert.InRange(changes, 4, 5);
+	}
+
+	[Fact]
+	public void FrogMoleAndMushroomHoldBackOnlyWhileTheAcornIsNear()
+	{
+		// Each shot rests in one piece's trigger: that piece holds back, the others (and the beaver) cycle on.
+		string[] moves = { "Frog plays TongueOut", "Mole plays Grow", "Mushroom plays Grow", "Beaver plays TailRaise (reverse)" };
+		int[,] shots = { { 212, 597 }, { 212, 539 }, { 223, 624 } };
+		for (int near = 0; near < 3; near++)
+		{
+			Session s = Hole(shots[near, 0], shots[near, 1]);
+			s.Run("wait 3");
+			string[] lines = s.Run("wait 13").Split('\n');
+			for (int k = 0; k < moves.Length; k++) Assert.Equal(k != near, lines.Contains("[sprite] " + moves[k]));
+			Assert.True(new[] { Piece<Frog>("Frog").willNotLash, Piece<Mole>("Mole").isBashful, Piece<Mushroom>("Mushroom").isBashful }[near]);
+			// The mole was shrunk when the acorn came: no hit sound.
+			Assert.DoesNotContain(Engine.Log, l => l.Contains("MoleCollide"));
+		}
+	}
+
+	[Fact]
+	public void WindPushesTheRollingAcornOnlyWhileItRadiates()
+	{
+		float[] restX = new float[2];
+		for (int late = 0; late < 2; late++)
+		{
+			// Shot after 1 s the acorn arrives while the beetle idles; after 5 s, while it radiates.
+			Session s = Hole();
+			ForceRadiator wind = Piece<ForceRadiator>("WindBeetle");
+			s.Run("wait " + (1 + 4 * late));
+			Shoot(s, 208, 568);
+			int from = Engine.Log.Count;
+			for (int i = 0; i < 300; i++)
+			{
+				Engine.Step();
+				string phase = Engine.Log.Last(l => l.StartsWith("[sprite] WindBeetle plays"));
+				Assert.Equal(phase == "[sprite] WindBeetle plays Fly (reverse)", wind.isRadiating);
+				// A resting acorn is held in place and gathers no speed.
+				if (Acorn.rigidbody.constraints != RigidbodyConstraints.None) Assert.Equal(Vector3.zero, Acorn.rigidbody.velocity);
+			}
+			// Idle, open, radiate, close, and round again.
+			string[] order = { "Idle", "Open", "Fly (reverse)", "Open (reverse)" };
+			string[] seen = Engine.Log.Skip(from).Where(l => l.StartsWith("[sprite] WindBeetle")).Select(l => l.Substring(26)).ToArray();
+			Assert.True(seen.Length >= 5);
+			for (int i = 1; i < seen.Length; i++) Assert.Equal(order[(System.Array.IndexOf(order, seen[i - 1]) + 1) % 4], seen[i]);
+			restX[late] = Acorn.position.x;
+		}
+		Assert.InRange(restX[0], 390f, 400f);
+		Assert.InRange(restX[1], 450f, 700f);
 	}
 }
