@@ -209,4 +209,124 @@ public class CourseTests
 		Assert.InRange(restX[0], 390f, 400f);
 		Assert.InRange(restX[1], 450f, 700f);
 	}
+
+	[Fact]
+	public void AcornGrabberCarriesTheAcornAndHidesTheSquirrel()
+	{
+		Session s = Hole(376, 665);
+		s.Run("wait 4");
+		Transform grabber = Piece<Transform>("AcornGrabber");
+		Assert.Same(grabber, Acorn.parent);
+		Assert.False(GameManager.Instance.Squirrel.gameObject.activeSelf);
+		Vector3 at = Acorn.position, offset = at - grabber.position;
+		s.Run("wait 1.5");
+		Assert.InRange(Vector3.Distance(at, Acorn.position), 10f, 60f);
+		Near(grabber.position + offset, Acorn.position, 0.01f);
+	}
+
+	[Fact]
+	public void FlowerZoneSeizesTheAcornAndTheTurningFlowerEjectsIt()
+	{
+		Session s = Hole(422, 670);
+		Until("sieze acorn");
+		FlowerZone zone = Piece<Flower>("Flower").flowerZones.Single(z => z.doesContainAcorn);
+		Assert.Same(zone.positionToHoldAcorn, Acorn.parent);
+		Assert.True(Acorn.rigidbody.isKinematic);
+		// Held while the flower stands still; ejected once it turns again.
+		AutoRotater turn = Piece<AutoRotater>("Flower");
+		turn.enabled = false;
+		s.Run("wait 2");
+		Assert.True(zone.doesContainAcorn);
+		turn.enabled = true;
+		Until("eject acorn");
+		Vector3 target = zone.positionToEjectAcorn.position;
+		s.Run("wait 2");
+		// Physics is back before the 1.5 s tween ends, so it lands a few units off.
+		Near(target, Acorn.position, 5f);
+		Assert.False(Acorn.rigidbody.isKinematic);
+		Assert.Same(GameManager.Instance.GameTransform, Acorn.parent);
+	}
+
+	[Fact]
+	public void HillAcceleratesTheAcornAndTheDepthSorterTakesItsSide()
+	{
+		Session s = Hole();
+		Transform sorter = Piece<Transform>("DepthSorter");
+		// The acorn above the change point: the sorter sits behind it.
+		Assert.Equal(Acorn.position.z + 10f, sorter.position.z);
+		Shoot(s, 291, 676);
+		Until("Entering Hill Zone");
+		Vector3 v = Acorn.rigidbody.velocity;
+		Engine.Step();
+		Near(v * (1f - 2f / 30f) + Piece<HillRegion>("Hill").extraForce / 30f, Acorn.rigidbody.velocity, 0.01f);
+		s.Run("wait 4");
+		Near(new Vector3(151f, -564f), Acorn.position, 2f);
+		Assert.Equal(Acorn.position.z - 10f, sorter.position.z);
+	}
+
+	[Fact]
+	public void KudosTriggerCheersOnlyTheFirstTime()
+	{
+		Session s = Hole(264, 665);
+		Until("KudosIn");
+		Assert.Equal(Kudos.KudosType.CHEERS, Kudos.Instance.kudosShowing);
+		s.Run("wait 4");
+		// Out to the right and back through it: no second kudos.
+		Shoot(s, 240, 568);
+		s.Run("wait 4");
+		Shoot(s, 400, 568);
+		string log = s.Run("wait 4");
+		Near(new Vector3(198f, -342f), Acorn.position, 5f);
+		Assert.DoesNotContain("KudosIn", log);
+	}
+
+	[Fact]
+	public void SusanRotaterRumbleAndSplinePatrollerKeepMoving()
+	{
+		Hole();
+		Transform susan = Piece<Transform>("LazySusan"), flower = Piece<Transform>("Flower");
+		Transform rumble = Piece<Transform>("Rumble"), patroller = Piece<Transform>("SplinePatroller");
+		float susanZ = susan.eulerAngles.z, flowerZ = flower.eulerAngles.z;
+		Vector3 lap = patroller.position;
+		List<float> heights = new List<float>();
+		for (int i = 0; i < 30; i++)
+		{
+			Engine.Step();
+			heights.Add(rumble.localPosition.y);
+			Vector3 d = patroller.position - Piece<Transform>("Spline").position;
+			Assert.Equal(40f, Mathf.Max(Mathf.Abs(d.x), Mathf.Abs(d.y)), 2);
+		}
+		// The lazy susan turns a degree a frame, the flower's rotater -45 a second.
+		Assert.Equal(30f, Mathf.Repeat(susan.eulerAngles.z - susanZ, 360f), 1);
+		Assert.Equal(45f, Mathf.Repeat(flowerZ - flower.eulerAngles.z, 360f), 1);
+		Assert.InRange(heights.Max() - heights.Min(), 1f, 10f);
+		// Along the 80-unit square (a quarter of it in a second), round in four seconds.
+		Assert.InRange(Vector3.Distance(lap, patroller.position), 55f, 80f);
+		Engine.Run(3f);
+		Near(lap, patroller.position, 0.5f);
+	}
+
+	[Fact]
+	public void PatrollerLoopsOrPingPongsThroughItsWaypoints()
+	{
+		foreach (bool pingPong in new[] { false, true })
+		{
+			Engine.Reset();
+			Patroller p = new GameObject("Patroller").AddComponent<Patroller>();
+			p.timePerSegment = 0.5f;
+			p.pingPong = pingPong;
+			// A square, so no leg passes over another waypoint.
+			for (int i = 0; i < 4; i++)
+				p.wayPoints.Add(Make.Obj(null, "Waypoint" + i, i == 1 || i == 2 ? 10f : 0f, i >= 2 ? 10f : 0f));
+			List<int> order = new List<int> { 0 };
+			for (int f = 0; f < 150; f++)
+			{
+				Engine.Step();
+				int at = p.wayPoints.FindIndex(w => Vector3.Distance(w.position, p.transform.position) < 0.01f);
+				if (at >= 0 && at != order.Last()) order.Add(at);
+			}
+			// Ping-pong turns back at either end by jumping to the other end.
+			Assert.Equal(pingPong ? new[] { 0, 1, 2, 3, 0, 3, 0, 3 } : new[] { 0, 1, 2, 3, 0, 1, 2, 3 }, order.Take(8));
+		}
+	}
 }
