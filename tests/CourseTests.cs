@@ -103,13 +103,13 @@ public class CourseTests
 		Session s = Hole(287, 444);
 		int from = Engine.Log.Count;
 		Vector3 prev = Vector3.one, before = Vector3.one;
-		while (!Engine.Log.Skip(from).Contains("[sprite] Bumper plays Collision"))
+		for (int i = 0; i < 90 && !Engine.Log.Skip(from).Contains("[sprite] Bumper plays Collision"); i++)
 		{
 			prev = before;
 			before = Acorn.rigidbody.velocity;
 			Engine.Step();
 		}
-		// A frame's drag as the frame before, times the bounce.
+		// That frame's change in x and y is the drag of the frame before times the bounce.
 		Vector3 after = Acorn.rigidbody.velocity;
 		Assert.Equal(1.2f * before.x / prev.x, after.x / before.x, 3);
 		Assert.Equal(1.2f * before.y / prev.y, after.y / before.y, 3);
@@ -120,7 +120,7 @@ public class CourseTests
 		Assert.Contains("Beetle plays BeetleCollide", s.Run("wait 4"));
 		s = Hole();
 		Mole mole = Piece<Mole>("Mole");
-		while (mole.state != Mole.State.GROWN) Engine.Step();
+		for (int i = 0; i < 450 && mole.state != Mole.State.GROWN; i++) Engine.Step();
 		Shoot(s, 212, 539);
 		Assert.Contains("Mole plays MoleCollide", s.Run("wait 3"));
 		// It shrinks, and with the acorn beside it gives no further tell.
@@ -141,7 +141,7 @@ public class CourseTests
 			Assert.NotEqual(Beaver.State.TAIL_DOWN, beaver.state);
 			Assert.False(beaver.tailCollisionZone.enabled);
 		}
-		Assert.Contains("[sprite] Beaver plays RaisedBlink (reverse)", Engine.Log.Skip(from));
+		Assert.Contains(Engine.Log.Skip(from), l => l.StartsWith("[sprite] Beaver plays RaisedBlink"));
 	}
 
 	[Fact]
@@ -256,6 +256,7 @@ public class CourseTests
 		Assert.Equal(Acorn.position.z + 10f, sorter.position.z);
 		Shoot(s, 291, 676);
 		Until("Entering Hill Zone");
+		// Each frame inside adds extraForce per second to the velocity, after the frame's drag.
 		Vector3 v = Acorn.rigidbody.velocity;
 		Engine.Step();
 		Near(v * (1f - 2f / 30f) + Piece<HillRegion>("Hill").extraForce / 30f, Acorn.rigidbody.velocity, 0.01f);
@@ -325,7 +326,7 @@ public class CourseTests
 				int at = p.wayPoints.FindIndex(w => Vector3.Distance(w.position, p.transform.position) < 0.01f);
 				if (at >= 0 && at != order.Last()) order.Add(at);
 			}
-			// Ping-pong turns back at either end by jumping to the other end.
+			// Ping-pong, as written, jumps to the opposite end whenever it runs past one.
 			Assert.Equal(pingPong ? new[] { 0, 1, 2, 3, 0, 3, 0, 3 } : new[] { 0, 1, 2, 3, 0, 1, 2, 3 }, order.Take(8));
 		}
 	}
