@@ -26,7 +26,6 @@ namespace UnityEngine
 		/// <summary>Every line printed by Debug.Log and the stand-ins.</summary>
 		public static readonly List<string> Log = new List<string>();
 		public static bool QuitRequested;
-		public static int FrameCount;
 
 		public static void RegisterScene(string name, System.Action build) { scenes[name] = build; }
 
@@ -54,7 +53,6 @@ namespace UnityEngine
 			Time.timeScale = 1f;
 			Time.deltaTime = FrameTime;
 			Time.time = 0f;
-			FrameCount = 0;
 			QuitRequested = false;
 			Random.rng = new System.Random(Random.Seed);
 			Application.internetReachability = NetworkReachability.NotReachable;
@@ -77,7 +75,6 @@ namespace UnityEngine
 			keysNext.Clear();
 			Time.deltaTime = FrameTime * Time.timeScale;
 			Time.time += Time.deltaTime;
-			FrameCount++;
 
 			foreach (MonoBehaviour mb in Live())
 				if (!mb.started && Live(mb)) { mb.started = true; Call(mb, "Start"); }
@@ -290,14 +287,14 @@ namespace UnityEngine
 		public static void SetResolution(int w, int h, bool fullscreen) { width = w; height = h; }
 	}
 
-	public enum KeyCode { None, Escape, Return, Space }
+	public enum KeyCode { None, Escape }
 
 	public static class Input
 	{
 		public static bool GetKeyDown(KeyCode key) { return Engine.keysDown.Contains(key); }
 	}
 
-	public enum NetworkReachability { NotReachable, ReachableViaCarrierDataNetwork, ReachableViaLocalAreaNetwork }
+	public enum NetworkReachability { NotReachable, ReachableViaLocalAreaNetwork }
 
 	public static class Application
 	{
@@ -341,8 +338,8 @@ namespace UnityEngine
 		public static void UnloadUnusedAssets() { }
 	}
 
-	public enum FullScreenMovieControlMode { Full, Minimal, CancelOnInput, Hidden }
-	public enum TouchScreenKeyboardType { Default, ASCIICapable, NumbersAndPunctuation, URL, NumberPad, PhonePad, NamePhonePad, EmailAddress }
+	public enum FullScreenMovieControlMode { Hidden }
+	public enum TouchScreenKeyboardType { Default }
 
 	public static class Handheld
 	{

@@ -58,7 +58,6 @@ namespace UnityEngine
 	public class Animation : Behaviour
 	{
 		public string playing;
-		public bool isPlaying { get { return playing != null; } }
 		public bool Play() { return Play("default"); }
 		public bool Play(string clipName)
 		{
@@ -95,8 +94,7 @@ namespace UnityEngine
 	{
 		public bool enabled = true;
 		Material shared;
-		public Material sharedMaterial { get { return shared ?? (shared = new Material { name = name }); } set { shared = value; } }
-		public Material material { get { return sharedMaterial; } set { shared = value; } }
+		public Material sharedMaterial { get { return shared ?? (shared = new Material { name = name }); } }
 	}
 
 	public class MeshRenderer : Renderer { }

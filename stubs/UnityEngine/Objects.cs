@@ -48,11 +48,6 @@ namespace UnityEngine
 			int index = Array.IndexOf(source.components.ToArray(), original);
 			return clone.components[index];
 		}
-		public static Object Instantiate(Object original)
-		{
-			Transform t = (original as GameObject ?? ((Component)original).gameObject).transform;
-			return Instantiate(original, t.position, t.rotation);
-		}
 	}
 
 	public sealed class GameObject : Object
@@ -63,7 +58,6 @@ namespace UnityEngine
 		public int layer;
 		public string tag = "Untagged";
 
-		public GameObject() : this("New Game Object") { }
 		public GameObject(string name)
 		{
 			this.name = name;
@@ -97,8 +91,7 @@ namespace UnityEngine
 		public Component AddComponent(Type type)
 		{
 			foreach (RequireComponent req in type.GetCustomAttributes(typeof(RequireComponent), true))
-				foreach (Type needed in new[] { req.m_Type0, req.m_Type1 })
-					if (needed != null && GetComponent(needed) == null) AddComponent(needed);
+				if (GetComponent(req.m_Type0) == null) AddComponent(req.m_Type0);
 			Component c = (Component)Activator.CreateInstance(type, true);
 			c.gameObject = this;
 			components.Add(c);
@@ -222,15 +215,13 @@ namespace UnityEngine
 			object[] args = m.GetParameters().Length == 0 ? null : new[] { value };
 			return StartCoroutine((IEnumerator)m.Invoke(this, args));
 		}
-		public void StopAllCoroutines() { coroutines.Clear(); }
 	}
 
 	[AttributeUsage(AttributeTargets.Class, AllowMultiple = true)]
 	public class RequireComponent : Attribute
 	{
-		public Type m_Type0, m_Type1;
+		public Type m_Type0;
 		public RequireComponent(Type requiredComponent) { m_Type0 = requiredComponent; }
-		public RequireComponent(Type requiredComponent, Type requiredComponent2) { m_Type0 = requiredComponent; m_Type1 = requiredComponent2; }
 	}
 
 	public class YieldInstruction { }

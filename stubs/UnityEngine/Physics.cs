@@ -36,7 +36,7 @@ namespace UnityEngine
 		public bool enabled = true, isTrigger;
 		public Vector3 center;
 
-		public Rigidbody attachedRigidbody
+		internal Rigidbody attachedRigidbody
 		{
 			get
 			{
@@ -91,7 +91,7 @@ namespace UnityEngine
 
 	public class Collision
 	{
-		public readonly Collider collider;
+		internal readonly Collider collider;
 		internal Collision(Collider other) { collider = other; }
 		public Rigidbody rigidbody { get { return collider.attachedRigidbody; } }
 		public Transform transform { get { return rigidbody ? rigidbody.transform : collider.transform; } }
