@@ -82,7 +82,6 @@ namespace UnityEngine
 			foreach (MonoBehaviour mb in Live()) if (mb.started && Live(mb)) Call(mb, "Update");
 			foreach (MonoBehaviour mb in Live())
 			{
-				if (!mb.gameObject.activeInHierarchy) { mb.coroutines.Clear(); continue; }
 				foreach (Coroutine co in mb.coroutines.ToList())
 					if (!co.done && Time.time >= co.waitUntil - 1e-4f) Advance(co, mb);
 				mb.coroutines.RemoveAll(co => co.done);
