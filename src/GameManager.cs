@@ -1169,6 +1169,7 @@ public class GameManager : MonoBehaviour
 				Acorn acorn = Acorn.GetComponent<Acorn>();
 				acorn.SetVisibility(true);
 				acorn.willElapseTimeToTest = true;
+				acorn.BallIsShot = false;
 				
 				Acorn.localPosition = acornRespawnPosition;
 				Vector3 actualPos = Acorn.position;

@@ -51,11 +51,11 @@ public class Mole : MonoBehaviour
 
     void DoTell()
     {
-        // While the acorn is near, this stays SHRUNK without queueing anything. The loop then
-        // continues only through the next animation-complete callback.
+        // While the acorn is near, this stays SHRUNK and waits for the next tell.
         if (isBashful)
         {
             state = State.SHRUNK;
+            OnAnimComplete(null);
             return;
         }
 
@@ -73,9 +73,13 @@ public class Mole : MonoBehaviour
 
     void DoTryToGrow()
     {
-        // State is left at TELL, so no new wait is queued and the mole stays hidden.
+        // While the acorn is near, the mole stays hidden and goes back to SHRUNK.
         if (isBashful)
+        {
+            state = State.SHRUNK;
+            OnAnimComplete(null);
             return;
+        }
 
         solidCollider.enabled = true;
 

@@ -151,18 +151,18 @@ public class Patroller : MonoBehaviour
                     currentSegment = (currentSegment + 1) % (wayPoints.Count);
                 else
                 {
-                    // Ping-pong jumps to the opposite end when it runs past either end. With 3
-                    // waypoints the order is 1, 2, 0, 2, 0 and so on.
+                    // Ping-pong turns back at either end. With 3 waypoints the order is 1, 2,
+                    // 1, 0, 1 and so on.
                     currentSegment += dir;
                     if (currentSegment < 0)
                     {
                         dir *= -1;
-                        currentSegment = (wayPoints.Count - 1);
+                        currentSegment = Mathf.Clamp(1, 0, wayPoints.Count - 1);
                     }
                     else if (currentSegment >= wayPoints.Count)
                     {
                         dir *= -1;
-                        currentSegment = 0;
+                        currentSegment = Mathf.Clamp(wayPoints.Count - 2, 0, wayPoints.Count - 1);
                     }
                 }
 

@@ -57,6 +57,9 @@ public class CourseTests
 		Near(Piece<Transform>("Puddle/RespawnPosition").position, Acorn.position);
 		Assert.True(Acorn.GetComponent<Acorn>().GetVisibility());
 		Assert.Equal("1", GameManager.Instance.StrokeNumber.Text);
+		// One shot, one stroke: the resting acorn does not count it again.
+		s.Run("wait 2");
+		Assert.Equal("1", GameManager.Instance.StrokeNumber.Text);
 	}
 
 	[Fact]
@@ -123,8 +126,12 @@ public class CourseTests
 		for (int i = 0; i < 450 && mole.state != Mole.State.GROWN; i++) Engine.Step();
 		Shoot(s, 212, 539);
 		Assert.Contains("Mole plays MoleCollide", s.Run("wait 3"));
-		// It shrinks, and with the acorn beside it gives no further tell.
+		// It shrinks, and with the acorn beside it gives no further tell, until the acorn leaves.
 		Assert.DoesNotContain("Mole plays Tell", s.Run("wait 12"));
+		Shoot(s, 428, 568);
+		string log = s.Run("wait 12");
+		Assert.Contains("Mole plays Tell", log);
+		Assert.Contains("Mole plays Grow", log);
 	}
 
 	[Fact]
@@ -289,6 +296,7 @@ public class CourseTests
 		Transform rumble = Piece<Transform>("Rumble"), patroller = Piece<Transform>("SplinePatroller");
 		float susanZ = susan.eulerAngles.z, flowerZ = flower.eulerAngles.z;
 		Vector3 lap = patroller.position;
+		float rumbleY = rumble.localPosition.y;
 		List<float> heights = new List<float>();
 		for (int i = 0; i < 30; i++)
 		{
@@ -305,6 +313,8 @@ public class CourseTests
 		Assert.InRange(Vector3.Distance(lap, patroller.position), 55f, 80f);
 		Engine.Run(3f);
 		Near(lap, patroller.position, 0.5f);
+		// Each burst ends where it began: after many, the rumble is still within its shake.
+		Assert.InRange(rumble.localPosition.y - rumbleY, -0.5f, 1f);
 	}
 
 	[Fact]
@@ -326,8 +336,8 @@ public class CourseTests
 				int at = p.wayPoints.FindIndex(w => Vector3.Distance(w.position, p.transform.position) < 0.01f);
 				if (at >= 0 && at != order.Last()) order.Add(at);
 			}
-			// Ping-pong, as written, jumps to the opposite end whenever it runs past one.
-			Assert.Equal(pingPong ? new[] { 0, 1, 2, 3, 0, 3, 0, 3 } : new[] { 0, 1, 2, 3, 0, 1, 2, 3 }, order.Take(8));
+			// Ping-pong turns back at each end.
+			Assert.Equal(pingPong ? new[] { 0, 1, 2, 3, 2, 1, 0, 1 } : new[] { 0, 1, 2, 3, 0, 1, 2, 3 }, order.Take(8));
 		}
 	}
 }
