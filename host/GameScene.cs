@@ -124,7 +124,7 @@ public static class GameScene
 		Buttons(g.AboutGameRoot, g, "Title", "BackToTitleFromAbout", "Terms", "TOUTapped", "FAQ", "FAQTapped",
 			"Email", "EmailTapped", "VelreBex", "AboutVelreBexTapped", "StuntBugs", "StuntBugsTapped",
 			"ScoopNinja", "ScoopNinjaTapped", "CakeTower", "CakeTowerTapped", "PeasAndCarrots", "PeasAndCarrotsTapped",
-			"NuttPutt", "SquirrelNuttTappedTapped");
+			"ThisGame", "SquirrelNuttTappedTapped");
 
 		// Level select: one button a level, in level order, named and identified by the level.
 		g.LevelSelectRoot = ScreenRoot<GUIScreenTransitionIn>(gui, "LevelSelect");

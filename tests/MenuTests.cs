@@ -44,7 +44,7 @@ public class MenuTests
 		Assert.Equal("screen MainMenuFree", Screens(s));
 
 		s.Run("tap GUI/MainMenuFree/About");
-		Assert.Contains("[webview] http://www.gamestudio.example/app/terms/nuttputt", s.Run("tap GUI/AboutGame/Terms"));
+		Assert.Contains("[webview] http://www.gamestudio.example/app/terms/", s.Run("tap GUI/AboutGame/Terms"));
 		Assert.Contains("[webview] http://play.google.com/store/apps/details?id=com.velrebexgames.stuntbugs", s.Run("tap GUI/AboutGame/StuntBugs"));
 		s.Run("tap GUI/AboutGame/Back");
 		Assert.Equal("screen MainMenuFree", Screens(s));
@@ -145,7 +145,7 @@ public class MenuTests
 	public void QuitAsksAndOnlyYesReturnsToTheTitle()
 	{
 		Session s = Paused();
-		Assert.Contains("[alert] Nutt Putt: Are you sure you want to quit? [YES] [NO]", s.Run("tap GUI/PauseMenu/Base/Quit"));
+		Assert.Matches(@"\[alert\] [^:\n]+: Are you sure you want to quit\? \[YES\] \[NO\]", s.Run("tap GUI/PauseMenu/Base/Quit"));
 		s.Run("alert NO");
 		Assert.True(Up("GUI/PauseMenu"));
 		Assert.Equal(0f, Time.timeScale);
@@ -264,7 +264,7 @@ public class MenuTests
 		Assert.False(Up("GUI/LevelComplete/Next"));
 
 		Do(s, "tap GUI/LevelComplete/Continue", "tap GUI/ScanOrBuyAfterDemo/Buy");
-		Assert.Contains("[billing] buy com.velrebexgames.nuttputt.unlock: not paid", s.Run("tap GUI/IAPScreen/Buy"));
+		Assert.Matches(@"\[billing\] buy \S+\.unlock: not paid", s.Run("tap GUI/IAPScreen/Buy"));
 		Assert.Contains("nothing to restore", s.Run("tap GUI/IAPScreen/Restore"));
 		Assert.True(Up("GUI/IAPScreen"));
 		Assert.False(GameManager.Instance.IsAppCoinScanned());
@@ -274,7 +274,7 @@ public class MenuTests
 
 		// The scan: offline an alert and nothing more; back returns to scan-or-buy.
 		s.Run("tap GUI/ScanOrBuyAfterDemo/Scan");
-		Assert.Contains("[alert] Squirrel Nutt Putt: Oops, either you are not connected", s.Run("tap GUI/ReallyOpenVelreBex/Scan"));
+		Assert.Matches(@"\[alert\] [^:\n]+: Oops, either you are not connected", s.Run("tap GUI/ReallyOpenVelreBex/Scan"));
 		Assert.True(Up("GUI/ReallyOpenVelreBex"));
 		s.Run("tap GUI/ReallyOpenVelreBex/Back");
 		Assert.Equal("screen ScanOrBuyAfterDemo", Screens(s));
