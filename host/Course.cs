@@ -143,6 +143,14 @@ public static class Course
 		Patroller onSpline = Piece<Patroller>(level, "SplinePatroller", -150f, 400f);
 		onSpline.patrolSpline = spline;
 		onSpline.splinePatrolTime = 4f;
+		// Up-left, clear of every shot path: back and forth along an L of three waypoints.
+		Patroller pingPong = Piece<Patroller>(level, "PingPongPatroller", 135f, 500f);
+		pingPong.pingPong = true;
+		pingPong.timePerSegment = 1f;
+		Transform pingPongWaypoints = Obj(level, "PingPongWaypoints");
+		pingPongWaypoints.localPosition = pingPong.transform.localPosition;
+		for (int i = 0; i < 3; i++)
+			pingPong.wayPoints.Add(Obj(pingPongWaypoints, "Waypoint" + (i + 1), i > 0 ? 80f : 0f, i > 1 ? 80f : 0f));
 		Piece<LazySusan>(level, "LazySusan", -150f, 200f).angularVelocity = new Vector3(0f, 0f, 1f);
 		Piece<Rumble>(level, "Rumble", 30f, 200f);
 		AutoDepthSorter sorter = Piece<AutoDepthSorter>(level, "DepthSorter", -30f, 200f);

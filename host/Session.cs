@@ -24,7 +24,11 @@ public class Session
 		Application.LoadLevel("Loader");
 		for (int i = 0; i < 100 && GameObject.Find("GUI/MainMenuFree") == null && GameObject.Find("GUI/MainMenu") == null; i++)
 			Engine.Step();
-		Engine.Run(1f);	// the menu's squirrel slides in
+		// The menu's squirrel slides in.
+		GameObject menu = GameObject.Find("GUI/MainMenuFree") ?? GameObject.Find("GUI/MainMenu");
+		Transform squirrel = menu.GetComponent<GUIScreenTransitionInMainMenu>().Squirrel;
+		for (int i = 0; i < 100 && AnimManager.Instance.HasActions(squirrel); i++)
+			Engine.Step();
 		return new Session();
 	}
 
@@ -107,7 +111,9 @@ public class Session
 		if (path != "")
 		{
 			Transform t = Find(path);
-			if (t != null) Tree(t, "");
+			// The object's own line also gives where it is and its turn.
+			if (t != null) Tree(t, "", string.Format(CultureInfo.InvariantCulture, ": world ({0:0}, {1:0}, {2:0}), turn {3:0}",
+				Round(t.position.x), Round(t.position.y), Round(t.position.z), Round(t.eulerAngles.z)));
 			return;
 		}
 		GameManager gm = GameManager.Instance;
@@ -115,9 +121,10 @@ public class Session
 		foreach (Transform root in GameObject.Find("GUI").transform)
 		{
 			if (!root.gameObject.activeSelf || new[] { "GUICam", "GameHud", "Iris", "KudosHolder" }.Contains(root.name)) continue;
-			// Texts off the screen (pages not swiped to, views pushed aside) are left out.
+			// Texts off the screen (pages not swiped to, views pushed aside) or scaled to nothing are left out.
 			IEnumerable<string> texts = root.GetComponentsInChildren<SpriteText>()
-				.Where(s => s.Text != "" && OnScreen(guiCam.WorldToScreenPoint(s.transform.position)))
+				.Where(s => s.Text != "" && OnScreen(guiCam.WorldToScreenPoint(s.transform.position))
+					&& s.transform.lossyScale.x != 0f && s.transform.lossyScale.y != 0f)
 				.Select(s => s.name + " " + Quote(s.Text));
 			Debug.Log("screen " + root.name + (texts.Any() ? ": " + string.Join(", ", texts) : ""));
 		}
@@ -131,12 +138,12 @@ public class Session
 	}
 
 	/// <summary>The object and its active children, one a line, with texts and the method a tap sends.</summary>
-	static void Tree(Transform t, string indent)
+	static void Tree(Transform t, string indent, string where = "")
 	{
 		SpriteText text = t.GetComponent<SpriteText>();
 		UIButton button = t.GetComponent<UIButton>();
 		Debug.Log(indent + t.name + (text != null && text.Text != "" ? " " + Quote(text.Text) : "")
-			+ (button != null && button.methodToInvoke != null ? " [tap: " + button.methodToInvoke + "]" : ""));
+			+ (button != null && button.methodToInvoke != null ? " [tap: " + button.methodToInvoke + "]" : "") + where);
 		foreach (Transform child in t)
 			if (child.gameObject.activeSelf) Tree(child, indent + "  ");
 	}

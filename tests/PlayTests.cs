@@ -146,9 +146,9 @@ public class PlayTests
 		Assert.Matches("kudos: (NICE SHOT!|NUTTASTIC!)", show);
 		Assert.DoesNotContain("hud:", show);
 
-		s.Run("wait 2.5");
+		s.Run("wait 3");
 		Assert.Contains("screen PreLevelEndScoreDisplay: ShotTypeLabel \"HOLE IN ONE! 5000\", BaseScoreLabel \"5000\"", s.Run("show"));
-		string end = s.Run("wait 2") + s.Run("show");
+		string end = s.Run("wait 1.5") + s.Run("show");
 		Assert.DoesNotContain("Interstitial", end);
 		Assert.Contains("screen LevelComplete: ParIndicator \"1\", Score \"5000\", ParForCourse \"/ 62\", StrokesForCourse \"/ 1\", "
 			+ "NutsForCourse \"/ 54\", NutsCollectedTotal \"0\", Hole1 \"1\"", end);
