@@ -22,10 +22,10 @@ public class Session
 		Engine.RegisterScene("GameScene", GameScene.Build);
 		Course.Register();
 		Application.LoadLevel("Loader");
-		for (int i = 0; i < 100 && GameObject.Find("GUI/MainMenuFree") == null && GameObject.Find("GUI/MainMenu") == null; i++)
+		GameObject menu = null;
+		for (int i = 0; i < 100 && (menu = GameObject.Find("GUI/MainMenuFree") ?? GameObject.Find("GUI/MainMenu")) == null; i++)
 			Engine.Step();
 		// The menu's squirrel slides in.
-		GameObject menu = GameObject.Find("GUI/MainMenuFree") ?? GameObject.Find("GUI/MainMenu");
 		Transform squirrel = menu.GetComponent<GUIScreenTransitionInMainMenu>().Squirrel;
 		for (int i = 0; i < 100 && AnimManager.Instance.HasActions(squirrel); i++)
 			Engine.Step();
