@@ -57,11 +57,11 @@ public class Acorn : MonoBehaviour {
 		}
 		
 		//Clamp the z axis, so it doesn't run into the camera:	
-		if(gameObject.transform.localPosition.z > 100) {
+		if(gameObject.transform.position.z > 100) {
 			Vector3 c = gameObject.transform.position;
 			c.z = 100;
 			gameObject.transform.position = c;
-		} else if(gameObject.transform.localPosition.z < -100) {
+		} else if(gameObject.transform.position.z < -100) {
 			Vector3 c = gameObject.transform.position;
 			c.z = -100;
 			gameObject.transform.position = c;

@@ -44,9 +44,8 @@ public class Flower : MonoBehaviour {
 						didAnyoneContainAcorn = zone.doesContainAcorn;
 					}
 					
-					// Overwritten on every pass, so only the last non-null zone's result decides
-					// whether siezure is blocked.
-					didEjectFromTop = zone.EjectAcorn();
+					// Latches true once any zone has ejected the acorn.
+					didEjectFromTop |= zone.EjectAcorn();
 				}
 			}
 		

@@ -96,7 +96,7 @@ public class FlowerZone : MonoBehaviour {
 		
 		float time = 1.5f;
 		AnimManager.MoveTo( acorn, positionToEjectAcorn.position, time, EaseFunctions.QuadEaseOut, Space.World );
-		AnimManager.WaitFor( acorn, time );
+		AnimManager.WaitFor( transform, time );
 		// Physics comes back after the 1.5s move, and TimeUntilTest is set to the same duration.
 		AnimManager.Callback( transform, new CallBackAction.NotifyDelegate( SetNonKinematicAcorn ) );
 		GameManager.Instance.Acorn.GetComponent<Acorn>().TimeUntilTest = time;

@@ -42,8 +42,8 @@ public class ForceRadiator : MonoBehaviour
                     if (colliderRigidBody)
                     {
                         // Force is applied on every physics step while a listed target stays
-                        // inside, at the body's local position.
-                        colliderRigidBody.AddForceAtPosition(forceToApply, colliderRigidBody.transform.localPosition);
+                        // inside, at the body's position.
+                        colliderRigidBody.AddForceAtPosition(forceToApply, colliderRigidBody.transform.position);
                     }
                 }
             }

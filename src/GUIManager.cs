@@ -431,7 +431,7 @@ public class GUIManager : MonoBehaviour {
 		SFX2DManager.Instance.PlayButtonSFX();
 		
 		LevelSelectRoot.gameObject.SetActive(false);
-		MainMenuRoot.GetComponent<GUIScreenTransitionIn>().TransitionIn();
+		GetCorrectMainMenu().GetComponent<GUIScreenTransitionIn>().TransitionIn();
 		AnimateMenuFromSplash();
 	}
 	

@@ -1148,9 +1148,9 @@ public class GameManager : MonoBehaviour
     								);
   								
    					  // The interstitial needs all 3 golden acorns and a finish at or under par.
-   					  // Strokes here still excludes the sinking stroke.
+   					  // Strokes here still excludes the sinking stroke, so Strokes + 1 is the total.
    					  if (goldenAcornsCollected == 3
-   							&& Strokes <= Par)
+   							&& Strokes + 1 <= Par)
    					  {
    							GUIManager.Instance.PlayInterstitial();
    					  }

@@ -39,7 +39,7 @@ public class Patroller : MonoBehaviour
     {
         // period grows by one per second and is used as radians for Mathf.Sin.
         period += 1.0f * Time.deltaTime;
-        period %= 360.0f;
+        period %= 2.0f * Mathf.PI;
 
         if (speedVariance != 0)
         {
@@ -74,9 +74,9 @@ public class Patroller : MonoBehaviour
                 {
                     rotation = -90.0f;
                 }
-                else if (velocityY == 0 && velocityX > 0)
+                else if (velocityX == 0 && velocityY > 0)
                 {
-                    rotation = +90.0f;
+                    rotation = 180;
                 }
 
                 else if (velocityX > 0 && velocityY > 0)
@@ -103,9 +103,9 @@ public class Patroller : MonoBehaviour
                 {
                     rotation = 0;
                 }
-                else if (velocityX == 0 && velocityY > 0)
+                else if (velocityY == 0 && velocityX > 0)
                 {
-                    rotation = 180;
+                    rotation = +90.0f;
                 }
                 else if (velocityX > 0 && velocityY > 0)
                 {
@@ -185,9 +185,9 @@ public class Patroller : MonoBehaviour
                         {
                             rotation = -90.0f;
                         }
-                        else if (velocityY == 0 && velocityX > 0)
+                        else if (velocityX == 0 && velocityY > 0)
                         {
-                            rotation = +90.0f;
+                            rotation = 180;
                         }
 
                         else if (velocityX > 0 && velocityY > 0)
@@ -214,9 +214,9 @@ public class Patroller : MonoBehaviour
                         {
                             rotation = 0;
                         }
-                        else if (velocityX == 0 && velocityY > 0)
+                        else if (velocityY == 0 && velocityX > 0)
                         {
-                            rotation = 180;
+                            rotation = +90.0f;
                         }
                         else if (velocityX > 0 && velocityY > 0)
                         {

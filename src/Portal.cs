@@ -62,6 +62,8 @@ public class Portal : MonoBehaviour {
     	Transform activeAcornOrigin = exitingAcorn.FindChild("acorn2/Circle_001");
 		// This undoes the 0.75 scale applied when entering.
 		activeAcornOrigin.localScale = activeAcornOrigin.localScale*(1.0f+1.0f/3.0f);
+		// This undoes the tint to black applied when entering.
+		activeAcornOrigin.GetComponent<MeshRenderer>().sharedMaterial.SetColor("_Color", Color.white);
         exitingAcorn.position = new Vector3(exitPoint.position.x, exitPoint.position.y, exitingAcorn.position.z); // Visibly transport the acorn
         
         // The acorn leaves along the local up of exitPoint, with speed ExitStrength.

@@ -41,6 +41,10 @@ public class PreLevelEndScoreDisplay : MonoBehaviour {
 		// Because we can't animate to the 0-scale, we have to reset it here, and animate to 1,1
 		
 		gameObject.SetActive(true);
+		ShotTypeLabel.gameObject.SetActive(true);
+		BaseScoreLabel.gameObject.SetActive(true);
+		ParComboLabel.gameObject.SetActive(true);
+		FinalScoreLabel.gameObject.SetActive(true);
 		
 		// Labels start at zero scale so ScaleTo can grow them to 1.
 		ShotTypeLabel.transform.localScale = FinalScoreLabel.transform.localScale = ParComboLabel.transform.localScale = BaseScoreLabel.transform.localScale =

@@ -67,7 +67,10 @@ public class WindBeetle : Beetle
         AnimManager.Callback(transform, PrepareToRadiate);
 
         // The looping flap sound is stopped, and looping is turned off for later clips.
-        audio.Stop();
-        audio.loop = false;
+        if (audio)
+        {
+            audio.Stop();
+            audio.loop = false;
+        }
     }
 }

@@ -98,6 +98,7 @@ public class CourseTests
 		Assert.False(Acorn.rigidbody.isKinematic);
 		Assert.True(look.gameObject.activeSelf);
 		Assert.Equal(size, look.localScale.x, 3);
+		Assert.Equal(Color.white, look.GetComponent<MeshRenderer>().sharedMaterial.color);
 	}
 
 	[Fact]
@@ -225,18 +226,23 @@ public class CourseTests
 		Transform grabber = Piece<Transform>("AcornGrabber");
 		Assert.Same(grabber, Acorn.parent);
 		Assert.False(GameManager.Instance.Squirrel.gameObject.activeSelf);
-		Vector3 at = Acorn.position, offset = at - grabber.position;
+		// It turns to face each leg, so the acorn keeps its place in the grabber, not in the world.
+		Vector3 at = grabber.position, local = Acorn.localPosition;
 		s.Run("wait 1.5");
-		Assert.InRange(Vector3.Distance(at, Acorn.position), 10f, 60f);
-		Near(grabber.position + offset, Acorn.position, 0.01f);
+		Assert.InRange(Vector3.Distance(at, grabber.position), 10f, 60f);
+		Near(grabber.TransformPoint(local), Acorn.position, 0.01f);
 	}
 
 	[Fact]
 	public void FlowerZoneSeizesTheAcornAndTheTurningFlowerEjectsIt()
 	{
-		Session s = Hole(422, 670);
-		Until("sieze acorn");
-		FlowerZone zone = Piece<Flower>("Flower").flowerZones.Single(z => z.doesContainAcorn);
+		// Three seconds later the flower has turned its first zone, RedZone, to the shot.
+		Session s = Hole();
+		s.Run("wait 3");
+		Shoot(s, 422, 670);
+		Until("RedZone sieze acorn");
+		FlowerZone[] zones = Piece<Flower>("Flower").flowerZones;
+		FlowerZone zone = zones.Single(z => z.doesContainAcorn);
 		Assert.Same(zone.positionToHoldAcorn, Acorn.parent);
 		Assert.True(Acorn.rigidbody.isKinematic);
 		// Held while the flower stands still; ejected once it turns again.
@@ -245,11 +251,15 @@ public class CourseTests
 		s.Run("wait 2");
 		Assert.True(zone.doesContainAcorn);
 		turn.enabled = true;
-		Until("eject acorn");
+		Until("RedZone eject acorn");
+		// No zone may seize it straight back, not only the one that held it.
+		Assert.All(zones, z => Assert.False(z.canSieze));
 		Vector3 target = zone.positionToEjectAcorn.position;
-		s.Run("wait 2");
-		// Physics is back before the 1.5 s tween ends, so it lands a few units off.
+		// Physics comes back only when the 1.5 s tween has brought it out.
+		s.Run("wait 1.4");
+		Assert.True(Acorn.rigidbody.isKinematic);
 		Near(target, Acorn.position, 5f);
+		s.Run("wait 0.3");
 		Assert.False(Acorn.rigidbody.isKinematic);
 		Assert.Same(GameManager.Instance.GameTransform, Acorn.parent);
 	}
@@ -330,14 +340,19 @@ public class CourseTests
 			for (int i = 0; i < 4; i++)
 				p.wayPoints.Add(Make.Obj(null, "Waypoint" + i, i == 1 || i == 2 ? 10f : 0f, i >= 2 ? 10f : 0f));
 			List<int> order = new List<int> { 0 };
+			List<float> turns = new List<float>();
 			for (int f = 0; f < 150; f++)
 			{
 				Engine.Step();
 				int at = p.wayPoints.FindIndex(w => Vector3.Distance(w.position, p.transform.position) < 0.01f);
 				if (at >= 0 && at != order.Last()) order.Add(at);
+				float turn = (float)System.Math.Round(p.transform.eulerAngles.z);
+				if (turns.Count == 0 || turn != turns.Last()) turns.Add(turn);
 			}
 			// Ping-pong turns back at each end.
 			Assert.Equal(pingPong ? new[] { 0, 1, 2, 3, 2, 1, 0, 1 } : new[] { 0, 1, 2, 3, 0, 1, 2, 3 }, order.Take(8));
+			// Each leg faces its way: right 90, up 180, left 270, down 0.
+			Assert.Equal(pingPong ? new[] { 90f, 180f, 270f, 90f, 0f, 270f } : new[] { 90f, 180f, 270f, 0f, 90f, 180f }, turns.Take(6));
 		}
 	}
 }

@@ -192,6 +192,9 @@ public class MenuTests
 			Assert.Equal(new Vector3(0.92f, 0.92f, 1f), GameObject.Find(Buttons + levels[i]).transform.localScale);
 		}
 		Assert.Equal("7", Text("GUI/LevelSelect/NutsHolder/GoldNuts/Collected"));
+		// Back goes to the menu for a player without the full game.
+		s.Run("tap GUI/LevelSelect/Back");
+		Assert.Equal("screen MainMenuFree", Screens(s));
 	}
 
 	[Fact]
