@@ -48,7 +48,7 @@ public class AccelerateTo : Action {
             // and t=1.5 s give 4.5 units, and the progress fraction is d divided by the total
             // distance.
             _currentDist = 0.5f * _acceleration * Mathf.Pow((float)_travelTime.TotalSeconds, 2);
-            float percent = Mathf.Clamp01((float)_currentDist / _totalDist);
+            float percent = Mathf.Clamp01(_currentDist / _totalDist);
             if (_space == Space.Self) {
                 trans.localPosition = Vector3.Lerp( _startPos, _endPos, percent);
             } else {

@@ -116,8 +116,8 @@ public class AnimManager : MonoBehaviour {
     }
 
     public static void SetEmission(ParticleEmitter emitter, bool state) {
-        EmitterToggleAction kine = new EmitterToggleAction(emitter, state);
-        Instance.AddAction(kine);
+        EmitterToggleAction emission = new EmitterToggleAction(emitter, state);
+        Instance.AddAction(emission);
     }
 
     public static void Ballistics(Transform trans, Vector3 velocity, Vector3 acceleration, UnityEngine.Space space, float time) {

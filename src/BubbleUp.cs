@@ -37,8 +37,8 @@ public class BubbleUp : IntervalAction {
 			Debug.Log("PERCENT " + percent);
 			percent = Mathf.Clamp(percent, 0.0f, 1.0f);
 			// Y rises linearly from originalY to originalY+distanceToMove, clamped at the end.
-			float cosin = originalY + (end - originalY) * percent;
-			spr.localPosition = new Vector3(originalX + sin, cosin, spr.localPosition.z);
+			float currentY = originalY + (end - originalY) * percent;
+			spr.localPosition = new Vector3(originalX + sin, currentY, spr.localPosition.z);
 			
         }
         base.Update(dt, spr);

@@ -2,7 +2,7 @@ using UnityEngine;
 
 public class ColorTo : IntervalAction {
     private Color _dest;
-    private Color _startPosition;
+    private Color _startColor;
     private EaseFunctions.EaseDelegate _easeFunction;
     SpriteText _txt;
     PackedSprite _spr;
@@ -23,18 +23,18 @@ public class ColorTo : IntervalAction {
     /// </summary>
     public override void Start(Transform obj) {
         if (_spr != null) {
-            _startPosition = _spr.color;
+            _startColor = _spr.color;
         } else if (_txt != null) { 
-			_startPosition = _txt.color;
+			_startColor = _txt.color;
         }else if  (_button != null)
         {
-			_startPosition = _button.color;
+			_startColor = _button.color;
 
         }else if (_trans != null) { 
         	// sharedMaterial is shared, so the colour change reaches every renderer that uses this
         	// material.
         	Material m = _trans.GetComponent<MeshRenderer>().sharedMaterial;
-			_startPosition = m.color;
+			_startColor = m.color;
         }
         base.Start(obj);
     }
@@ -67,15 +67,15 @@ public class ColorTo : IntervalAction {
         val = (float)_easeFunction(val, 0, 1, 1);
 
     	if( _txt != null) { 
-        	_txt.color = Color.Lerp(_startPosition,_dest,val);
-        	_txt.SetColor(Color.Lerp(_startPosition,_dest,val));
+        	_txt.color = Color.Lerp(_startColor,_dest,val);
+        	_txt.SetColor(Color.Lerp(_startColor,_dest,val));
 		}else if (_spr != null) { 
-			_spr.color = Color.Lerp(_startPosition,_dest,val);
-			_spr.SetColor(Color.Lerp(_startPosition,_dest,val));
+			_spr.color = Color.Lerp(_startColor,_dest,val);
+			_spr.SetColor(Color.Lerp(_startColor,_dest,val));
 		}else if (_button != null) { 
-			_button.SetColor(Color.Lerp(_startPosition,_dest,val));
+			_button.SetColor(Color.Lerp(_startColor,_dest,val));
 		}else  { 
-			Color c = Color.Lerp(_startPosition,_dest,val);
+			Color c = Color.Lerp(_startColor,_dest,val);
         	Material m = _trans.GetComponent<MeshRenderer>().sharedMaterial;
 			m.color = c;
 			m.SetColor("_Color",c);

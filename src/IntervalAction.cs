@@ -3,7 +3,7 @@ using UnityEngine;
 public class IntervalAction : Action {
 	protected System.TimeSpan _timeToTake;
 	protected System.TimeSpan _currentTime;
-	public IntervalAction(Transform obj, System.TimeSpan a) : base(obj) { _timeToTake = a; }
+	public IntervalAction(Transform obj, System.TimeSpan timeToTake) : base(obj) { _timeToTake = timeToTake; }
 
 	protected static System.Type _intervalType = null;
 	/// <summary>

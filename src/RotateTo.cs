@@ -8,7 +8,7 @@ using UnityEngine;
 public class RotateTo : IntervalAction
 {
 	Quaternion _dest;
-	Quaternion _startPosition;
+	Quaternion _startRotation;
 	private Space _space;
 	private EaseFunctions.EaseDelegate _easeFunction;
 
@@ -24,11 +24,11 @@ public class RotateTo : IntervalAction
     {
         if (_space == UnityEngine.Space.Self)
         {
-            _startPosition = obj.localRotation;
+            _startRotation = obj.localRotation;
         }
         else
         {
-            _startPosition = obj.rotation;
+            _startRotation = obj.rotation;
         }
 
         base.Start(obj);
@@ -59,11 +59,11 @@ public class RotateTo : IntervalAction
         // rotation stay comparable.
         if (_space == UnityEngine.Space.Self)
         {
-            spr.localRotation = Quaternion.Slerp(_startPosition, _dest, pct);
+            spr.localRotation = Quaternion.Slerp(_startRotation, _dest, pct);
         }
         else
         {
-            spr.rotation = Quaternion.Slerp(_startPosition, _dest, pct);
+            spr.rotation = Quaternion.Slerp(_startRotation, _dest, pct);
         }
 
         base.Update(dt, spr);

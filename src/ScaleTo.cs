@@ -19,7 +19,7 @@ public class ScaleTo : IntervalAction
 
 	public override void Start(Transform obj)
 	{
-		if ((obj != null)) {
+		if (obj != null) {
             _startScale = obj.localScale;
 		}
 
