@@ -38,11 +38,10 @@ public class Acorn : MonoBehaviour {
 	
 	// Update is called once per frame
 	void Update () {
-		// This is the plain speed, not squared, and is compared with minSpeed directly.
-		float sqrMagnitude = rigidbody.velocity.magnitude;
+		float speed = rigidbody.velocity.magnitude;
 		
 		// Below minSpeed the ball is stopped and the countdown runs.
-		if (sqrMagnitude <= minSpeed && !rigidbody.isKinematic) {
+		if (speed <= minSpeed && !rigidbody.isKinematic) {
 			rigidbody.velocity = Vector3.zero;
 			TimeUntilTest -= Time.deltaTime;
 			

@@ -46,7 +46,7 @@ public class Flag : MonoBehaviour {
         AnimManager.WaitFor( swirl, 0.06f );
         ScaleTo scaleSwirl = new ScaleTo( swirl, (swirl.localScale * 0.5f), System.TimeSpan.FromSeconds( time ), EaseFunctions.Linear );
         // Scale and fade run together on the swirl for the same 0.33s.
-        ColorTo fadeSwirl = new ColorTo( swirl, new Color( 0,0,0,1 ), System.TimeSpan.FromSeconds( time ), EaseFunctions.Linear );
+        ColorTo fadeSwirl = new ColorTo( swirl, Color.black, System.TimeSpan.FromSeconds( time ), EaseFunctions.Linear );
 
         holeActionList.Add( scaleSwirl );
         holeActionList.Add( fadeSwirl );

@@ -80,12 +80,7 @@ public class Flower : MonoBehaviour {
 	
 	void LateUpdate() {
 		
-		currentRotation = new Vector3();
-		Vector3 rotation = transform.localEulerAngles;
-		
-		currentRotation.x = rotation.x;
-		currentRotation.y = rotation.y;
-		currentRotation.z = rotation.z;
+		currentRotation = transform.localEulerAngles;
 		
 		
 	}

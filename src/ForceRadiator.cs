@@ -10,10 +10,10 @@ public class ForceRadiator : MonoBehaviour
 
 	void Start ()
 	{
-	    var collider2D = GetComponent<SphereCollider>();
+	    var sphereCollider = GetComponent<SphereCollider>();
         // Forced to a trigger so targets pass through and receive OnTriggerStay instead of
         // colliding.
-        collider2D.isTrigger = true;
+        sphereCollider.isTrigger = true;
 
 	    if (GameManager.Instance)
 	    {

@@ -17,7 +17,7 @@ public class Patroller : MonoBehaviour
     public RageSpline patrolSpline;
     public float currentTime;
     public float splinePatrolTime;
-    private float baseSpeed;
+    private float basePatrolTime;
 
     public float speedVariance;
     public float period;
@@ -31,7 +31,7 @@ public class Patroller : MonoBehaviour
     {
         // The inspector's splinePatrolTime is kept as the base, and Update varies the time around
         // it.
-        baseSpeed = splinePatrolTime;
+        basePatrolTime = splinePatrolTime;
         MoveToNextSegment();
     }
 
@@ -46,19 +46,19 @@ public class Patroller : MonoBehaviour
             sin = Mathf.Sin(period);
             // Example: a base of 10 and a variance of 2 swing the loop time between 8 and 12
             // seconds.
-            splinePatrolTime = baseSpeed + (speedVariance * sin);
+            splinePatrolTime = basePatrolTime + (speedVariance * sin);
         }
 
         if (patrolSpline != null)
         {
             currentTime += Time.deltaTime;
             // The spline is sampled at elapsed time over loop time.
-            Vector3 t = patrolSpline.spline.GetPoint(currentTime / splinePatrolTime);
+            Vector3 splinePoint = patrolSpline.spline.GetPoint(currentTime / splinePatrolTime);
             oldPos = transform.position;
 
             // Spline points are offset by the spline's world position, and this object's own z is
             // kept.
-            Vector3 newPos = new Vector3(t.x + patrolSpline.transform.position.x, t.y + patrolSpline.transform.position.y, transform.position.z);
+            Vector3 newPos = new Vector3(splinePoint.x + patrolSpline.transform.position.x, splinePoint.y + patrolSpline.transform.position.y, transform.position.z);
             float rotation = 0.0f;
 
             float velocityX = newPos.x - oldPos.x;
@@ -134,7 +134,7 @@ public class Patroller : MonoBehaviour
             transform.position = newPos;
 
             // Time wraps at the base loop time, not at the varied one.
-            currentTime %= baseSpeed;
+            currentTime %= basePatrolTime;
         }
     }
 

@@ -28,42 +28,42 @@ public class Portal : MonoBehaviour {
 		this.exitingAcorn = acorn;
 
         List<Action> acts = new List<Action>();
-        Transform activeAcornOrigin = acorn.FindChild("acorn2/Circle_001");
+        Transform textureAcorn = acorn.FindChild("acorn2/Circle_001");
 		
         // Queued on the acorn, but the steps after it are queued on the child, so the two run
         // alongside each other.
         AnimManager.MoveTo(acorn, new Vector3(transform.position.x, transform.position.y, acorn.position.z), 0.25f, EaseFunctions.Linear, Space.World); // Visibly transport the acorn
         
-        AnimManager.WaitFor(activeAcornOrigin, 0.3f);
+        AnimManager.WaitFor(textureAcorn, 0.3f);
         
         // This shrinks to 75%. ExitHole multiplies by 4/3 to restore it, so 0.75 × 4/3 = 1.
-        Vector3 scaleTo = activeAcornOrigin.localScale*0.75f;
-		ScaleTo a1 = new ScaleTo(activeAcornOrigin, scaleTo, System.TimeSpan.FromSeconds(0.2f), EaseFunctions.Linear);
-        ColorTo c1 = new ColorTo(activeAcornOrigin, new Color(0.0f, 0.0f, 0.0f, 1.0f), System.TimeSpan.FromSeconds(0.2f), EaseFunctions.Linear);
+        Vector3 scaleTo = textureAcorn.localScale*0.75f;
+		ScaleTo shrink = new ScaleTo(textureAcorn, scaleTo, System.TimeSpan.FromSeconds(0.2f), EaseFunctions.Linear);
+        ColorTo darken = new ColorTo(textureAcorn, Color.black, System.TimeSpan.FromSeconds(0.2f), EaseFunctions.Linear);
 		
-        acts.Add(a1);
-        acts.Add(c1);
+        acts.Add(shrink);
+        acts.Add(darken);
 
-        MultiAction ma2 = new MultiAction(activeAcornOrigin, acts.ToArray());
-		AnimManager.Instance.AddAction(ma2);
+        MultiAction shrinkAndDarken = new MultiAction(textureAcorn, acts.ToArray());
+		AnimManager.Instance.AddAction(shrinkAndDarken);
 		
-        AnimManager.DeActivate(activeAcornOrigin);
-        AnimManager.WaitFor(activeAcornOrigin, 1.5f);
-        AnimManager.Activate(activeAcornOrigin);
+        AnimManager.DeActivate(textureAcorn);
+        AnimManager.WaitFor(textureAcorn, 1.5f);
+        AnimManager.Activate(textureAcorn);
 		
         // ExitHole runs after 0.3s + 0.2s + 1.5s of child actions, while the child is deactivated
         // for 1.5s.
-        AnimManager.Callback(activeAcornOrigin, ExitHole);
+        AnimManager.Callback(textureAcorn, ExitHole);
         SFX2DManager.Instance.PlaySFX(SFX2DManager.Instance.sfxPortalIn);
     }
 
     public void ExitHole()
     {
-    	Transform activeAcornOrigin = exitingAcorn.FindChild("acorn2/Circle_001");
+    	Transform textureAcorn = exitingAcorn.FindChild("acorn2/Circle_001");
 		// This undoes the 0.75 scale applied when entering.
-		activeAcornOrigin.localScale = activeAcornOrigin.localScale*(1.0f+1.0f/3.0f);
+		textureAcorn.localScale = textureAcorn.localScale*(1.0f+1.0f/3.0f);
 		// This undoes the tint to black applied when entering.
-		activeAcornOrigin.GetComponent<MeshRenderer>().sharedMaterial.SetColor("_Color", Color.white);
+		textureAcorn.GetComponent<MeshRenderer>().sharedMaterial.SetColor("_Color", Color.white);
         exitingAcorn.position = new Vector3(exitPoint.position.x, exitPoint.position.y, exitingAcorn.position.z); // Visibly transport the acorn
         
         // The acorn leaves along the local up of exitPoint, with speed ExitStrength.

@@ -11,8 +11,7 @@ public class WindBeetle : Beetle
 
     void Start()
     {
-        SphereCollider c = GetComponent<SphereCollider>();
-        c.isTrigger = true;
+        GetComponent<SphereCollider>().isTrigger = true;
         // Queued actions are cleared so only one timer loop runs on this transform.
         AnimManager.Instance.ClearActions(transform);
 
