@@ -320,14 +320,14 @@ public class GUIManager : MonoBehaviour {
 		MainMenuFreeVersionRoot.gameObject.SetActive(false);
 		ScanOrBuyAfterDemoRoot.gameObject.SetActive(false);
 		
-		// hasAnswered is true only the first time play is pressed in each unlock state, so help is
+		// willShowHelp is true only the first time play is pressed in each unlock state, so help is
 		// shown once before the demo and once more after unlocking.
-		bool hasAnswered = false;
+		bool willShowHelp = false;
 		if(GameManager.Instance.IsAppCoinScanned())
 		{
 			if(!GameManager.Instance.HasSeenHelpBeforeDemo)
 			{
-				hasAnswered = true;
+				willShowHelp = true;
 				GameManager.Instance.HasSeenHelpBeforeDemo = true;
 			}
 		}
@@ -335,12 +335,12 @@ public class GUIManager : MonoBehaviour {
 		{
 			if(!GameManager.Instance.HasSeenHelpBeforeUnlockedGame)
 			{
-				hasAnswered = true;
+				willShowHelp = true;
 				GameManager.Instance.HasSeenHelpBeforeUnlockedGame = true;
 			}
 		}
 		
-		if(hasAnswered)
+		if(willShowHelp)
 		{
 			Instance.HideAllMenus();
 			// A null PreviousRoot makes leaving help go through
@@ -370,8 +370,7 @@ public class GUIManager : MonoBehaviour {
 		HideAllMenus();
 		
 		BackButonDestinationControls settingsBtnControls = SettingsRoot.GetComponent<BackButonDestinationControls>();
-		Transform prevRoot = GetCorrectMainMenu();
-		settingsBtnControls.PreviousRoot = prevRoot;
+		settingsBtnControls.PreviousRoot = GetCorrectMainMenu();
 		
 		SettingsRoot.GetComponent<GUIScreenTransitionIn>().TransitionIn();
 		GameManager.Instance.ToSettingsFromMenu();
@@ -383,14 +382,14 @@ public class GUIManager : MonoBehaviour {
 	/// </summary>
 	void LevelSelectScreen_SetupFlagsAndNuts()
 	{
-		Transform sabutton = LevelSelectRoot.FindChild("LevelButtons");
+		Transform levelButtons = LevelSelectRoot.FindChild("LevelButtons");
 		
 		int n = 0;
-		int g = 0;
-		foreach(Transform button in sabutton)
+		int goldNuts = 0;
+		foreach(Transform button in levelButtons)
 		{
 			Transform lockicon = button.FindChild("Lock");
-			Transform lable = button.FindChild("Label");
+			Transform label = button.FindChild("Label");
 			Transform acIcon = button.FindChild("VelreBexIcon");
 			UIButton uiButton = button.GetComponent<UIButton>();
 			// Re-points each button at the current manager so taps reach LevelTapped on this
@@ -399,21 +398,21 @@ public class GUIManager : MonoBehaviour {
 			
 			bool unLocked = GameManager.Instance.GetIsLevelUnlocked(n);
 			lockicon.gameObject.SetActive(!unLocked);
-			lable.gameObject.SetActive(unLocked);
+			label.gameObject.SetActive(unLocked);
 			
 			acIcon.gameObject.SetActive(false);
 			
 			string starPref = GameManager.Instance.collectedAcornPreferencesPrefix + n;
-			int acornc = PlayerPrefs.GetInt(starPref,0);
+			int acornsCollected = PlayerPrefs.GetInt(starPref,0);
 			// A level with 2 collected acorns shows Star1 and Star2 and adds 2 to the gold nut
-			// total g; values above 3 still show only three stars and add 3.
+			// total goldNuts; values above 3 still show only three stars and add 3.
 			for(int i = 1; i <= 3;i++)
 			{
 				Transform star = button.FindChild("Star"+i);
 				
-				bool gotit = acornc >= i;
+				bool gotit = acornsCollected >= i;
 				star.gameObject.SetActive(gotit);
-				if(gotit) g++;
+				if(gotit) goldNuts++;
 
 			}
 			button.localScale = new Vector3(0, 0, 1);
@@ -423,7 +422,7 @@ public class GUIManager : MonoBehaviour {
 			n++;
 		}
 		
-		((LevelSelectRoot.FindChild("NutsHolder")).transform.FindChild("GoldNuts").transform.FindChild("Collected")).GetComponent<SpriteText>().Text = g.ToString();
+		LevelSelectRoot.FindChild("NutsHolder").FindChild("GoldNuts").FindChild("Collected").GetComponent<SpriteText>().Text = goldNuts.ToString();
 	}
 	
 	public void LevelSelectBackTapped()

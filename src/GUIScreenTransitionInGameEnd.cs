@@ -26,13 +26,12 @@ public class GUIScreenTransitionInGameEnd : GUIScreenTransitionIn {
 		sc.NutsCollectedTotal.GetComponent<SpriteText>().Text = GameManager.Instance.GetAllAcornsCollected().ToString();
 		
 		// final strokes for each hole
-		Transform[] tempStrokesPerHole = sc.StrokesPerHoleFields;
 		string[] strokesPerHole = GameManager.Instance.GetStrokesForTheCourseAsStringArray();
 		
 		// Loops over the strokes array, not the fields, so there must be at least as many
 		// StrokesPerHoleFields as holes or this throws.
 		for(int i = 0; i < strokesPerHole.Length; i++) {
-			tempStrokesPerHole[i].GetComponent<SpriteText>().Text = strokesPerHole[i];
+			sc.StrokesPerHoleFields[i].GetComponent<SpriteText>().Text = strokesPerHole[i];
 		}
 		
 		sc.ParForCourse.GetComponent<SpriteText>().Text = "/ " + GameManager.Instance.GetParForTheCourse().ToString();

@@ -62,24 +62,22 @@ public class GUIScreenTransitionInLevelEnd : GUIScreenTransitionIn {
 		sc.NutsCollectedTotal.GetComponent<SpriteText>().Text = GameManager.Instance.GetAllAcornsCollected().ToString();
 		
 		// final strokes for each hole
-		Transform[] tempStrokesPerHole = sc.StrokesPerHoleFields;
 		string[] strokesPerHole = GameManager.Instance.GetStrokesForTheCourseAsStringArray();
 		
 		// Needs at least as many StrokesPerHoleFields as entries in the strokes array.
 		for(int i = 0; i < strokesPerHole.Length; i++) {
-			tempStrokesPerHole[i].GetComponent<SpriteText>().Text = strokesPerHole[i];
+			sc.StrokesPerHoleFields[i].GetComponent<SpriteText>().Text = strokesPerHole[i];
 		}
 		
 		sc.ParForCourse.GetComponent<SpriteText>().Text = "/ " + GameManager.Instance.GetParForTheCourse().ToString();
 		sc.NutsForCourse.GetComponent<SpriteText>().Text = "/ " + 54.ToString();
 		
-		Transform squirrel = SquirrelTF;
-		Vector3 originalPosition = squirrel.localPosition;		
+		Vector3 originalPosition = SquirrelTF.localPosition;		
 		
 		// Starts the squirrel 400 units left of its set position and slides it back in 0.33 s.
-		squirrel.localPosition = new Vector3(originalPosition.x - 400, originalPosition.y, originalPosition.z);		
+		SquirrelTF.localPosition = new Vector3(originalPosition.x - 400, originalPosition.y, originalPosition.z);		
 		
-		AnimManager.MoveTo(squirrel, originalPosition, 0.33f, EaseFunctions.CubicEaseOut, Space.Self);
+		AnimManager.MoveTo(SquirrelTF, originalPosition, 0.33f, EaseFunctions.CubicEaseOut, Space.Self);
 
 		string strPreviousLevelScoreKey = "scoreLevel" + GameManager.Instance.ChosenLevel;
 		// The best for each level is kept in PlayerPrefs under "scoreLevel" + level number; 0 when
@@ -89,7 +87,7 @@ public class GUIScreenTransitionInLevelEnd : GUIScreenTransitionIn {
 		// The best only changes on a strictly higher score; ties count as no new best.
 		if(finalLevelScore <= previousLevelScoreValue) {
 			// no show 'new best'
-			squirrel.FindChild("SpeechBubble").gameObject.SetActive(false);
+			SquirrelTF.FindChild("SpeechBubble").gameObject.SetActive(false);
 		} else {
 			
 			// save the new value as the best score
@@ -100,23 +98,23 @@ public class GUIScreenTransitionInLevelEnd : GUIScreenTransitionIn {
 				
 				// this means this is first score record after tutorial
 				// so, no need to show 'New Best'
-				squirrel.FindChild("SpeechBubble").gameObject.SetActive(false);
+				SquirrelTF.FindChild("SpeechBubble").gameObject.SetActive(false);
 			} else {
 				
 				// show 'new best'
-				squirrel.FindChild("SpeechBubble").gameObject.SetActive(true);
+				SquirrelTF.FindChild("SpeechBubble").gameObject.SetActive(true);
 			}
 		}
 		
 		// Level 3 without the app coin ends with the unlock prompt and Continue; all other cases
 		// show Next Level.
 		if(GameManager.Instance.IsAppCoinScanned() || GameManager.Instance.ChosenLevel != 3) {
-			squirrel.FindChild("UnlockFullGame").gameObject.SetActive(false);
+			SquirrelTF.FindChild("UnlockFullGame").gameObject.SetActive(false);
 			
 			ContinueButtonTSR.gameObject.SetActive(false);
 			NextLevelButtonTSR.gameObject.SetActive(true);
 		} else {
-			squirrel.FindChild("UnlockFullGame").gameObject.SetActive(true);
+			SquirrelTF.FindChild("UnlockFullGame").gameObject.SetActive(true);
 			
 			ContinueButtonTSR.gameObject.SetActive(true);
 			NextLevelButtonTSR.gameObject.SetActive(false);			

@@ -114,9 +114,9 @@ public class PreLevelEndScoreDisplay : MonoBehaviour {
 		ShotTypeLabel.Text += " " + totalScore.ToString();
 
 		// The timings for this are best left to the gods...
-		AnimManager.ScaleTo(ShotTypeLabel.transform, new Vector3(1, 1, 1), 0.33f, EaseFunctions.Linear);
+		AnimManager.ScaleTo(ShotTypeLabel.transform, Vector3.one, 0.33f, EaseFunctions.Linear);
 		AnimManager.WaitFor(BaseScoreLabel.transform, .5f);
-		AnimManager.ScaleTo(BaseScoreLabel.transform, new Vector3(1, 1, 1), 0.33f, EaseFunctions.Linear);
+		AnimManager.ScaleTo(BaseScoreLabel.transform, Vector3.one, 0.33f, EaseFunctions.Linear);
 
 		AnimManager.WaitFor(ParComboLabel.transform, 1f);
 		
@@ -132,12 +132,12 @@ public class PreLevelEndScoreDisplay : MonoBehaviour {
 			ParComboLabel.Text   = "PAR COMBO X " + combo.ToString();
 			FinalScoreLabel.Text = (totalScore * combo).ToString();
 			
-			AnimManager.ScaleTo(ParComboLabel.transform, new Vector3(1, 1, 1), 0.33f, EaseFunctions.Linear);
+			AnimManager.ScaleTo(ParComboLabel.transform, Vector3.one, 0.33f, EaseFunctions.Linear);
 			
 			totalWaitingTime += 2.0f;
 			
 			AnimManager.WaitFor(FinalScoreLabel.transform, 2);
-			AnimManager.ScaleTo(FinalScoreLabel.transform, new Vector3(1, 1, 1), 0.33f, EaseFunctions.Linear);
+			AnimManager.ScaleTo(FinalScoreLabel.transform, Vector3.one, 0.33f, EaseFunctions.Linear);
 		} else {
 			// crappy thing!
 			ShotTypeLabel.transform.localPosition = new Vector3(-1.847f, 0, 0);
