@@ -79,8 +79,7 @@ public class GameManager : MonoBehaviour
 				
   			// Setting the orthographic size to half the screen height makes one GUI unit equal one
   			// pixel. Integer division drops the half pixel on odd heights.
-  			float soh = Screen.height/2;
-				GUICam.orthographicSize = soh;
+				GUICam.orthographicSize = Screen.height/2;
   		
   			// The world is scaled against a 1136 px reference height. Example: a 568 px screen
   			// gives a scale of 0.5.
@@ -178,12 +177,10 @@ public class GameManager : MonoBehaviour
   						objectsToDestroy.Add(t.gameObject);
   				}
   				
-  				int len = objectsToDestroy.Count;
-  				
   				// The children are collected into a list first, so the LevelsRoot hierarchy is not
   				// changed while it is being iterated. Deactivating hides each level at once,
   				// because Destroy only takes effect at the end of the frame.
-  				for (int i=len-1; i>=0; i--)
+  				for (int i=objectsToDestroy.Count-1; i>=0; i--)
   				{
   						GameObject o = objectsToDestroy[i];
   				
@@ -221,9 +218,9 @@ public class GameManager : MonoBehaviour
   		{
   				Transform focus = UIManager.instance.FocusTransform;
   				UIButton button = focus.GetComponent<UIButton>();
-  				string relabel = button.buttonID;
+  				string buttonID = button.buttonID;
   				
-  				Debug.Log("buttonID : " + relabel);
+  				Debug.Log("buttonID : " + buttonID);
   				
   				consecutiveOnParCount = 0;
   		
@@ -231,9 +228,9 @@ public class GameManager : MonoBehaviour
   		
   				// When no name matches, level 0 is loaded.
   				for (int k = 0; k < Levels.Count; k++) {
-  						string levelName = Levels[k] as string;
+  						string levelName = Levels[k];
   						Debug.Log(" LEVEL NAME : " +levelName );
-  						if (levelName.Equals(relabel)) {
+  						if (levelName.Equals(buttonID)) {
   								chosenLevel = k;
   								break;
   						}
@@ -270,7 +267,7 @@ public class GameManager : MonoBehaviour
   				int chosenLevel = 0;
   		
   				for (int k = 0; k < Levels.Count; k++) {
-  						string levelName = Levels[k] as string;
+  						string levelName = Levels[k];
   						Debug.Log(" LEVEL NAME : " +levelName );
   						if (levelName.Equals(button)) {
   								chosenLevel = k;
@@ -559,14 +556,14 @@ public class GameManager : MonoBehaviour
   				PauseButton.gameObject.SetActive(true);
   				Vector3 origPos = PauseButton.localPosition;
   				PauseButton.localPosition = new Vector3(-100,origPos.y, origPos.z);
-  				AnimManager.MoveTo(PauseButton, new Vector3(origPos.x,origPos.y, origPos.z), 0.35f, EaseFunctions.Linear, Space.Self);
+  				AnimManager.MoveTo(PauseButton, origPos, 0.35f, EaseFunctions.Linear, Space.Self);
   							
   				Squirrel.gameObject.SetActive(true);
   				
 				  origPos = GameHud.localPosition;
   				GameHud.gameObject.SetActive(true);
   				GameHud.localPosition = new Vector3(400,origPos.y, origPos.z);
-  				AnimManager.MoveTo(GameHud, new Vector3(origPos.x,origPos.y, origPos.z), 0.35f, EaseFunctions.Linear, Space.Self);
+  				AnimManager.MoveTo(GameHud, origPos, 0.35f, EaseFunctions.Linear, Space.Self);
   				
 							Acorn.rigidbody.isKinematic = false;
   				
@@ -577,8 +574,8 @@ public class GameManager : MonoBehaviour
   				Strokes = 0;
   				StrokeNumber.Text = Strokes.ToString();
   				
-  				HoleNumber.Text = (1+(level - 0)).ToString();
-  				ParNumber.Text = (Par).ToString();
+  				HoleNumber.Text = (level + 1).ToString();
+  				ParNumber.Text = Par.ToString();
   				
   				Transform startingPoint = CurrentLevel.FindChild("StartingPoint");
   				
@@ -767,9 +764,6 @@ public class GameManager : MonoBehaviour
   						return;
   				}
   				
-  				float maxPowerBound = 1f;
-  				float minPowerBound = 0.15f;
-  				
   				if (info.evt == POINTER_INFO.INPUT_EVENT.PRESS)
   				{
   						isShotPressed = true;
@@ -777,7 +771,7 @@ public class GameManager : MonoBehaviour
   						PowerArrow.position = new Vector3(Acorn.position.x, Acorn.position.y, PowerArrow.position.z);
   						PowerArrow.gameObject.SetActive(true);
   						
-  						PowerArrow.localScale = new Vector3(0f, 0f, 0f);
+  						PowerArrow.localScale = Vector3.zero;
   						
   						CameraResetTimer = Mathf.Infinity;
   				}
@@ -786,7 +780,7 @@ public class GameManager : MonoBehaviour
   						Vector3 actualPos = Acorn.position;
   						actualPos.z = 0f;
   						
-  						Vector3 screenPos = GameCam.GetComponent<Camera>().WorldToScreenPoint(actualPos);
+  						Vector3 screenPos = GameCam.WorldToScreenPoint(actualPos);
   						screenPos.z = 0f;
   						
   						shotVector = info.devicePos - screenPos;
@@ -798,12 +792,6 @@ public class GameManager : MonoBehaviour
   						angleFacing += 90f;
   						
   						PowerArrow.localRotation = Quaternion.Euler(0f, 0f, angleFacing);
-  						
-  						float screenDistFromStart = shotVector.magnitude;
-  						// normalizedDistFromStart is computed and clamped but nothing below reads
-  						// it. The arrow and the shot use screenFracDist.
-  						float normalizedDistFromStart = screenDistFromStart*100f/forceAdjust;
-  						normalizedDistFromStart = Mathf.Clamp(normalizedDistFromStart, minPowerBound, maxPowerBound);
   						
   						// Power is the drag length as a fraction of a quarter of the screen width,
   						// clamped to 0..1. Example: on a 640 px wide screen an 80 px drag gives
@@ -836,7 +824,7 @@ public class GameManager : MonoBehaviour
   								Vector3 actualPos = Acorn.position;
   								actualPos.z = 0f;
   						
-  								Vector3 screenPos = GameCam.GetComponent<Camera>().WorldToScreenPoint(actualPos);
+  								Vector3 screenPos = GameCam.WorldToScreenPoint(actualPos);
   								screenPos.z = 0f;
   								
   								Debug.Log(info.origPos + " " + screenPos);
@@ -911,12 +899,6 @@ public class GameManager : MonoBehaviour
   				acornRespawnPosition = lastAcornPosition = Acorn.localPosition;
   				lastAcornEulers = Acorn.localEulerAngles;
   				
-  				// posOfFingerNow is computed here but not used for the force below.
-  				Vector3 posOfFingerNow = GameCam.ScreenToWorldPoint(lastScreenPosOfFingerInverse);
-  				posOfFingerNow = GameRoot.TransformPoint(posOfFingerNow);
-  				
-  				posOfFingerNow.z = Acorn.position.z;
-  				
   				// The force points opposite to the drag, slingshot style. Only the direction of
   				// shotVector is used, and the magnitude comes from pullBackPower.
   				Vector3 shotVec = new Vector3(shotVector.normalized.x * -1f, shotVector.normalized.y * -1f, shotVector.z);
@@ -925,8 +907,8 @@ public class GameManager : MonoBehaviour
   				PowerArrow.gameObject.SetActive(false);
   				BallSelector.gameObject.SetActive(false);
   			  
-  				((Acorn)Acorn.GetComponent<Acorn>()).BallIsShot = true;
-  				((Acorn)Acorn.GetComponent<Acorn>()).TimeUntilTest = 0.5f;
+  				Acorn.GetComponent<Acorn>().BallIsShot = true;
+  				Acorn.GetComponent<Acorn>().TimeUntilTest = 0.5f;
 
   				BlastRing.position = Acorn.position;
   				BlastRing.GetComponent<BlastRing>().ShowBlast();
@@ -1124,7 +1106,7 @@ public class GameManager : MonoBehaviour
   		public void PlaySplashAnimation()
   		{
   				Acorn.rigidbody.isKinematic = true;
-						Acorn acornComp = ((Acorn)Acorn.GetComponent<Acorn>());
+						Acorn acornComp = Acorn.GetComponent<Acorn>();
 						acornComp.SetVisibility(false);
 						
 						acornComp.waterSplash.GetComponent<ParticleSystem>().Play();
@@ -1217,11 +1199,11 @@ public class GameManager : MonoBehaviour
   		public int GetAllAcornsCollected()
   		{
   				int acornTally = 0;
-  				int azero = 0;
-  				for (; azero < 18; azero++)
+  				int a = 0;
+  				for (; a < 18; a++)
   				{
     						acornTally += PlayerPrefs.GetInt(collectedAcornPreferencesPrefix +
-      							azero.ToString(), 0);	
+      							a.ToString(), 0);	
   				}
   				return acornTally;
   		}
