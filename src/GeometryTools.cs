@@ -27,13 +27,13 @@ public static class GeometryTools
 	{
 
 		// p1, p2, p3
-		int idx0v = currentNode.Value;
-		int idx1v = (currentNode.Previous == null) ? currentNode.List.Last.Value : currentNode.Previous.Value;
-		int idx2v = (currentNode.Next == null) ? currentNode.List.First.Value : currentNode.Next.Value;
+		int currIndex = currentNode.Value;
+		int prevIndex = (currentNode.Previous == null) ? currentNode.List.Last.Value : currentNode.Previous.Value;
+		int nextIndex = (currentNode.Next == null) ? currentNode.List.First.Value : currentNode.Next.Value;
 
-		Vector3 p0 = points[idx1v];
-		Vector3 p1 = points[idx0v];
-		Vector3 p2 = points[idx2v];
+		Vector3 p0 = points[prevIndex];
+		Vector3 p1 = points[currIndex];
+		Vector3 p2 = points[nextIndex];
 
 		float area = GetTriangleArea(p0, p1, p2);
 
@@ -55,9 +55,9 @@ public static class GeometryTools
 			{
 				// Points are skipped by index, so a separate point at the same position as a
 				// corner still counts and blocks the ear.
-				if (idx == idx0v ||
-					idx == idx1v ||
-					idx == idx2v)
+				if (idx == currIndex ||
+					idx == prevIndex ||
+					idx == nextIndex)
 					continue;
 
 				if (PointInTriangle(p0, p1, p2, points[idx]))
@@ -88,9 +88,6 @@ public static class GeometryTools
 		newPoints.AddLast(verts[verts.Count - 1]);
 
 		SimplifyPolyLine(verts, threshhold, 0, verts.Count - 1, newPoints, firstNode);
-
-		Vector3[] newPointsArray = new Vector3[newPoints.Count]; 
-		newPoints.CopyTo(newPointsArray, 0);	
 
 		List<Vector3> newPointsList = new List<Vector3>();
 		foreach (var pnt in newPoints)
@@ -208,27 +205,27 @@ public static class GeometryTools
 
 			// We also keep track of 
 			// the index of the triangle's vertices
-			int idx0v = curr.Value;
-			int idx1v = (curr.Previous == null) ? curr.List.Last.Value : curr.Previous.Value;
-			int idx2v = (curr.Next == null) ? curr.List.First.Value : curr.Next.Value;
+			int currIndex = curr.Value;
+			int prevIndex = (curr.Previous == null) ? curr.List.Last.Value : curr.Previous.Value;
+			int nextIndex = (curr.Next == null) ? curr.List.First.Value : curr.Next.Value;
 
 
 			// Here we add vert[prev, current, next] face
 			// Order of indices in the resulting mesh
-			triangles.Add(new TriangleIndex(idx1v, idx0v, idx2v));
+			triangles.Add(new TriangleIndex(prevIndex, currIndex, nextIndex));
 
 			// Then clip it
 			indexList.Remove(curr);
 		}
 
-		List<int> refScaleTriangulation = new List<int>();
+		List<int> triangleIndices = new List<int>();
 		foreach (TriangleIndex t in triangles)
 		{
-			refScaleTriangulation.Add(t.I1);
-			refScaleTriangulation.Add(t.I2);
-			refScaleTriangulation.Add(t.I3);
+			triangleIndices.Add(t.I1);
+			triangleIndices.Add(t.I2);
+			triangleIndices.Add(t.I3);
 		}
-		return refScaleTriangulation;
+		return triangleIndices;
 
 	}
 
@@ -305,9 +302,6 @@ public static class GeometryTools
 		vertices.AddRange(extrudedVertices);
 
 
-		// Create a list storing indices of triangles
-		int halfVertices = wallVertexCount; // Because when we get here this set of points has been doubled!
-
 		for(int i=0; i < wallVertexCount; i++)
 		{
 			// Vertices of the tirangles that make up the vertical faces of the wall new model
@@ -315,9 +309,9 @@ public static class GeometryTools
 			// Wraps the last side back to vertex 0. Since the last point duplicates the first,
 			// that side has zero width. Example: a square closes to 5 points, giving 10 vertices
 			// and 30 side indices.
-			int p2 = (i + 1) % halfVertices;
-			int p3 = i + halfVertices;
-			int p4 = p2 + halfVertices;
+			int p2 = (i + 1) % wallVertexCount;
+			int p3 = i + wallVertexCount;
+			int p4 = p2 + wallVertexCount;
 			// Two triangles for each face of the wall
 			triangles.Add(p1);
 			triangles.Add(p3);
@@ -340,7 +334,7 @@ public static class GeometryTools
 		for (int i = 0; i < indicesOfOriginalPts.Count; i++)
 		{
 			// The offset moves each index onto the extruded copy of the same point.
-			triangles.Add(indicesOfOriginalPts[i] + halfVertices);
+			triangles.Add(indicesOfOriginalPts[i] + wallVertexCount);
 		}
 		/// NOTE: Bottom triangle set implicity appended with offset to be the index properly offset into the extruded
 		/// vertices.
