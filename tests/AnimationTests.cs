@@ -4,7 +4,7 @@ using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
-// Job 19: the animation library queues actions per transform and runs them frame by frame.
+// The animation library queues actions per transform and runs them frame by frame.
 public class AnimationTests
 {
 	static Transform Fresh(string name)

@@ -3,7 +3,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// Jobs 12-17: the course's pieces, each reached by a shot from the start of hole 1 (README's course table).
+// The course's pieces, each reached by a shot from the start of hole 1 (README's course table).
 public class CourseTests
 {
 	const string Level = "GameRoot/WorldRoot/GameTransform/LevelsRoot/Level/";

@@ -2,7 +2,7 @@ using System.Collections.Generic;
 using UnityEngine;
 using Xunit;
 
-// Job 23: polygon and line tools.
+// Polygon and line tools.
 public class GeometryTests
 {
 	static List<Vector3> Square()

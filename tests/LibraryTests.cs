@@ -3,7 +3,7 @@ using UnityEngine;
 using Xunit;
 using Evt = POINTER_INFO.INPUT_EVENT;
 
-// Jobs 18, 20, 21, 22: reset behaviours, sound managers, GUI helpers and stored records.
+// Reset behaviours, sound managers, GUI helpers and stored records.
 public class LibraryTests
 {
 	const string Shoot = "drag GameRoot/WorldRoot/GameTransform/BallSelector 320 568 ";
@@ -23,7 +23,7 @@ public class LibraryTests
 		return Play(Session.Start(), Shoot + "432 568", "wait 4", Shoot + "207 455", "wait 3");
 	}
 
-	// Job 18
+	// Reset behaviours
 	[Fact]
 	public void ResetGOPutsTheCarrierTheSplinePatrollerTheWindAndTheAcornBack()
 	{
@@ -61,7 +61,7 @@ public class LibraryTests
 
 	static int Lines(string text) { return Engine.Log.Count(l => l.Contains(text)); }
 
-	// Job 20
+	// Sound managers
 	[Fact]
 	public void MusicSwitchesBetweenTitleAndHoleTracks()
 	{
@@ -134,7 +134,7 @@ public class LibraryTests
 		Assert.Equal(2, Lines("[audio] Music plays Music"));
 	}
 
-	// Job 21
+	// GUI helpers
 	[Fact]
 	public void AGoldenHoleShowsTheBlastRingTheInterstitialAndScorecardNuts()
 	{
@@ -262,7 +262,7 @@ public class LibraryTests
 		Assert.Equal("FPS: 30.00", fps.FPSText.Text);
 	}
 
-	// Job 22
+	// Stored records
 	[Fact]
 	public void AFinishedHoleStoresItsStrokesAcornsAndTheNextUnlock()
 	{

@@ -2,7 +2,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// Jobs 2, 7-11: menu screens and the back key, pause, level select, settings and mute, the
+// Menu screens and the back key, pause, level select, settings and mute, the
 // paywall and unlock, the game end.
 public class MenuTests
 {

@@ -2,7 +2,7 @@ using System;
 using UnityEngine;
 using Xunit;
 
-// Jobs 4-6: aim and shoot, the camera, sinking the acorn and scoring the hole.
+// Aim and shoot, the camera, sinking the acorn and scoring the hole.
 public class PlayTests
 {
 	const string Selector = "drag GameRoot/WorldRoot/GameTransform/BallSelector 320 568 ";

@@ -2,7 +2,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// Jobs 1 and 3: the start of the app and the start of a hole.
+// The start of the app and the start of a hole.
 public class StartTests
 {
 	const string Level = "GameRoot/WorldRoot/GameTransform/LevelsRoot/Level";
