@@ -26,9 +26,7 @@ public class FramesPerSecond : MonoBehaviour
        	if( TimeLeft <= 0.0 )
        	{
 			float fps = Accumulated/Frames;
-			string format = System.String.Format("FPS: {0:F2}",fps);
-			
-			FPSText.Text = format;
+			FPSText.Text = System.String.Format("FPS: {0:F2}",fps);
 			
 			TimeLeft = UpdateInterval;
 			Accumulated = 0.0f;

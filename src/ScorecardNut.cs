@@ -25,19 +25,19 @@ public class ScorecardNut : MonoBehaviour {
 		transform.FindChild("Particle System").particleSystem.Play();
 		SFX2DManager.Instance.PlaySFX(SFX2DManager.Instance.sfxScorePopin);
 		
-		Transform acornBurstParticleGo = ReferenceManager.Instance.AcornBurstScorecardPrefab;
+		Transform acornBurstPrefab = ReferenceManager.Instance.AcornBurstScorecardPrefab;
 		
 		// The burst goes 100 units toward the camera in z and onto the GUI layer so the GUI camera
 		// draws it.
-		Transform go = Instantiate(acornBurstParticleGo, transform.position, Quaternion.identity) as Transform;
-		go.position = new Vector3(go.position.x, go.position.y, go.position.z - 100);
-		go.gameObject.layer = LayerMask.NameToLayer("GUI");
+		Transform burst = Instantiate(acornBurstPrefab, transform.position, Quaternion.identity) as Transform;
+		burst.position = new Vector3(burst.position.x, burst.position.y, burst.position.z - 100);
+		burst.gameObject.layer = LayerMask.NameToLayer("GUI");
 		
-		go.localScale = Vector3.one * 0.5f;
+		burst.localScale = Vector3.one * 0.5f;
 		
 		// The burst is removed 10 s after it spawns.
-		AnimManager.WaitFor(go, 10.0f);
-		AnimManager.Kill(go);
+		AnimManager.WaitFor(burst, 10.0f);
+		AnimManager.Kill(burst);
 	}
 	
 	public void MakeInvisible() {

@@ -6,10 +6,10 @@ public class SquirrelInterstitial : MonoBehaviour {
 	
 	public void PlayAnimations() {
 		// Stop and Rewind restart each animation from the beginning even if it was still playing.
-		foreach(Animation state in AllAnimations) {
-			state.Stop();
-			state.Rewind();
-			state.Play();
+		foreach(Animation anim in AllAnimations) {
+			anim.Stop();
+			anim.Rewind();
+			anim.Play();
 		}
 	}
 }
