@@ -125,7 +125,7 @@ public class GameManager : MonoBehaviour
 		}
 		
 		public void RelativeToScreenPoint(Transform trans, float x, float sy) {
-				trans.localPosition = new Vector3(-(((float)Screen.width)/sy/2) + x, trans.localPosition.y, trans.localPosition.z);
+				trans.localPosition = new Vector3(-(Screen.width/sy/2) + x, trans.localPosition.y, trans.localPosition.z);
 		}
 		
   		public void TurnOffPhysics(Transform t)

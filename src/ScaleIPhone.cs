@@ -9,7 +9,7 @@ public class ScaleIPhone : MonoBehaviour {
 		// Target aspect is width/height = 2:3; screens as wide or wider are left as they are.
 		float targetAspect = (2.0f / 3.0f);
 		
-		float screenAspect = (float)Screen.width / (float)Screen.height;
+		float screenAspect = (float)Screen.width / Screen.height;
 		
 		if (screenAspect > targetAspect) {
 			return;
